@@ -304,7 +304,7 @@ public class InteractionFSM : StateMachine
 
         if (interaction != null && interaction.StartGazeEvent != null)
         {
-            interaction.StartGazeEvent();
+            interaction.StartGazeEvent.Invoke();
         }
 
         yield return null;
@@ -374,7 +374,7 @@ public class InteractionFSM : StateMachine
             if (interaction != null && interaction.EndGazeEarlyEvent != null)
             {
                 Debug.Log("gaze ended early");
-                interaction.EndGazeEarlyEvent();
+                interaction.EndGazeEarlyEvent.Invoke();
             }
         }
         else
@@ -388,7 +388,7 @@ public class InteractionFSM : StateMachine
             //activate end gaze event
             if (interaction != null && !interaction.TerminalInteraction && interaction.EndGazeEvent != null)
             {
-                interaction.EndGazeEvent();
+                interaction.EndGazeEvent.Invoke();
             }
         }
 
@@ -568,7 +568,7 @@ public class InteractionFSM : StateMachine
 
         if (inspectObject != null && inspectObject.StartReadEvent != null)
         {
-            inspectObject.StartReadEvent();
+            inspectObject.StartReadEvent.Invoke();
         }
 
         // While reading, movement and the camera are frozen and the cursor is shown for the read
@@ -606,7 +606,7 @@ public class InteractionFSM : StateMachine
 
         if (inspectObject != null && inspectObject.EndReadEvent != null)
         {
-            inspectObject.EndReadEvent();
+            inspectObject.EndReadEvent.Invoke();
         }
 
         fpsController.UnpauseController();

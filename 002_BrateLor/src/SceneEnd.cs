@@ -29,7 +29,7 @@ public class SceneEnd : MonoBehaviour {
 
     private IEnumerator endScene() {
         // The music fade is not awaited; it runs while the visuals fade.
-        NewConductor.Instance.FadeOutMain(.5f);
+        StartCoroutine(NewConductor.Instance.FadeOutMain(.5f));
         StartCoroutine(GameGUIManager.Instance.LerpCrosshairColor(GameGUIManager.Instance.IdleCrosshair));
         StartCoroutine(GameGUIManager.Instance.LerpGazeCrosshairColor(GameGUIManager.Instance.IdleCrosshair, 0f, GameGUIManager.Instance.GazeFadeOutTime));
         GameGUIManager.Instance.Show("Curtain");
