@@ -24,6 +24,7 @@ public static class Program
     {
         Scenes.Register();
         EngineHost.LoadScene("Splash");
+        EngineHost.Focus(true);
         Report();
         string line;
         while (!EngineHost.QuitRequested && (line = Console.ReadLine()) != null)

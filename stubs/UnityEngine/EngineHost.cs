@@ -81,6 +81,12 @@ namespace UnityEngine
         public static void Release(KeyCode key) { Input.Set(key.ToString(), false); }
         public static void SetAxis(string axis, float value) { Input.axes[axis] = value; }
 
+        /// <summary>Tells every active behaviour that the application gained or lost focus.</summary>
+        public static void Focus(bool hasFocus)
+        {
+            foreach (Behaviour b in AllBehaviours().Where(b => b.isActiveAndEnabled).ToList()) SendMessage(b, "OnApplicationFocus", hasFocus);
+        }
+
         /// <summary>Clicks the GUI button with this text during the next frame's OnGUI.</summary>
         public static void ClickGui(string text) { guiClicks.Add(text); }
         public static bool IsGuiClicked(string text) { return guiClicks.Contains(text); }
