@@ -163,7 +163,7 @@ public class LightShaftGenerator : UnityEngine.MonoBehaviour
                 {
                     ConeCast();
                 }
-                if (this.CastCone && this.mesh || (this.CastCylinder && !this.mesh))
+                if (this.CastCone && this.mesh || (this.CastCylinder && this.mesh))
                 {
                     UnityEngine.Debug.LogError("please remove mesh from slot if mesh cast is not used");
                 }
@@ -386,8 +386,8 @@ public class LightShaftGenerator : UnityEngine.MonoBehaviour
                 }
                 ZPos++;
             }
-            this.transform.rotation = oldRot;
         }
+        this.transform.rotation = oldRot;
     }
 
     public virtual void DeleteOldShafts()

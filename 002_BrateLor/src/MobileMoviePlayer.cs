@@ -29,5 +29,6 @@ public class MobileMoviePlayer : MonoBehaviour
             Debug.Log("movieFileName is undefined");
             return;
         }
+        Handheld.PlayFullScreenMovie(movieFileName, backgroundColor);
     }
 }

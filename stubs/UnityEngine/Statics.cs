@@ -96,6 +96,15 @@ namespace UnityEngine
         }
     }
 
+    public static class Handheld
+    {
+        public static bool PlayFullScreenMovie(string path, Color bgColor)
+        {
+            Debug.Log("Handheld.PlayFullScreenMovie " + path);
+            return true;
+        }
+    }
+
     public static class Debug
     {
         public static void Log(object message) { Write(message == null ? "Null" : message.ToString()); }
