@@ -255,7 +255,7 @@ public class SoundAndImageTests : GameTest
     /// <summary>Target offset from the camera (x, z) at its height: distance and line-of-sight saturation, focal length.</summary>
     [Theory]
     [InlineData(0f, 1f, 1f, 1f, 3f)]             // near: all at their maximum
-    [InlineData(0f, 6f, 0.6f, 0.919192f, 2f)]    // between the distances: scaled; sight falls off with distance
+    [InlineData(0f, 4f, 0.8f, 0.969697f, 2.5f)]  // between the distances: scaled; sight falls off with distance
     [InlineData(0.860365f, 1.228728f, 1f, 0.4f, 3f)] // 35 degrees off, within the minimum distance: the angle curve
     [InlineData(1f, 0f, 1f, 0.2f, 3f)]           // past the maximum angle
     [InlineData(0f, 19f, 0.2f, 0.2f, 1f)]        // far: minimums; sight's falloff held at the floor
