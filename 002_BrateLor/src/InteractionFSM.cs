@@ -67,7 +67,7 @@ public class InteractionFSM : StateMachine
         SetupMachine(InteractionState.idle);
 
         // These pairs are the only transitions registered. inspectZoom goes back only to inspect,
-        // and gaze hover and cantInteract go back only to idle.
+        // gaze hover goes back to idle or on to inspect, and cantInteract goes back only to idle.
         AddTransition(InteractionState.idle, InteractionState.interactHover);
         AddTransition(InteractionState.idle, InteractionState.cantInteract);
         AddTransition(InteractionState.idle, InteractionState.interactHoverGaze);
@@ -77,6 +77,7 @@ public class InteractionFSM : StateMachine
         AddTransition(InteractionState.interactHover, InteractionState.inspectRead);
 
         AddTransition (InteractionState.interactHoverGaze, InteractionState.idle);
+        AddTransition (InteractionState.interactHoverGaze, InteractionState.inspect);
 
         AddTransition(InteractionState.inspect, InteractionState.idle);
         AddTransition(InteractionState.inspect, InteractionState.inspectZoom);
@@ -435,7 +436,7 @@ public class InteractionFSM : StateMachine
         //rotate zee object
         if (Input.GetButtonDown("RightClickHold"))
         {
-            fpsController.UnlockCamera();
+            fpsController.LockCamera();
         }
 
         if (Input.GetButton("RightClickHold"))
