@@ -14,8 +14,6 @@ public class CameraPathAnimator : MonoBehaviour
     int m_Segment;                   // index of the point the object last passed
     float m_SegmentDistance;         // distance travelled past that point
 
-    public bool isPlaying { get { return m_Playing; } }
-
     public void Play()
     {
         if (animationObject == null || points == null || points.Count == 0) return;
@@ -28,8 +26,6 @@ public class CameraPathAnimator : MonoBehaviour
         }
         m_Playing = true;
     }
-
-    public void Pause() { m_Playing = false; }
 
     public void Stop()
     {

@@ -6,7 +6,7 @@ public class CullingArea_Auto : MonoBehaviour { }
 public class CullingGroup_Manual : MonoBehaviour { }
 
 [System.Flags]
-public enum CullingOptions_Auto { None = 0, Renderers = 1, Lights = 2, Colliders = 4 }
+public enum CullingOptions_Auto { }
 
 [System.Flags]
-public enum CullingOptions { None = 0, Renderers = 1, Lights = 2, Colliders = 4 }
+public enum CullingOptions { }

@@ -10,7 +10,6 @@ public class FlockController : MonoBehaviour
 public class LandingSpot : MonoBehaviour
 {
     public bool landed;
-    public LandingSpotController _controller;
 }
 
 public class LandingSpotController : MonoBehaviour
@@ -29,7 +28,6 @@ public class LandingSpotController : MonoBehaviour
         {
             var ls = spot.GetComponent<LandingSpot>();
             if (ls == null) ls = spot.gameObject.AddComponent<LandingSpot>();
-            ls._controller = this;
             ls.landed = true;
         }
     }

@@ -3,7 +3,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 
 namespace UnityEngine
 {
@@ -73,7 +72,7 @@ namespace UnityEngine
         }
     }
 
-    public sealed class GameObject : Object, IEnumerable
+    public sealed class GameObject : Object
     {
         internal readonly List<Component> components = new List<Component>();
         internal bool active = true;
@@ -82,7 +81,6 @@ namespace UnityEngine
         public int layer;
         public string tag = "Untagged";
 
-        public GameObject() : this("New Game Object") { }
         public GameObject(string name)
         {
             this.name = name;
@@ -92,7 +90,6 @@ namespace UnityEngine
             EngineHost.objects.Add(this);
         }
 
-        public GameObject gameObject { get { return this; } }
         public Transform transform { get { return ownTransform; } }
         public bool activeSelf { get { return active; } }
         public bool activeInHierarchy
@@ -112,8 +109,6 @@ namespace UnityEngine
                 EngineHost.StopRoutinesOfInactive();
             }
         }
-
-        public bool CompareTag(string other) { return tag == other; }
 
         public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
         public Component AddComponent(Type type)
@@ -164,8 +159,6 @@ namespace UnityEngine
         {
             return EngineHost.objects.Where(g => g && g.activeInHierarchy && g.tag == tag).ToArray();
         }
-
-        IEnumerator IEnumerable.GetEnumerator() { return ownTransform.GetEnumerator(); }
     }
 
     public class Component : Object
@@ -176,14 +169,10 @@ namespace UnityEngine
         public GameObject gameObject { get { return owner; } }
         public Transform transform { get { return owner.transform; } }
         public override string name { get { return owner.name; } set { owner.name = value; } }
-        public string tag { get { return owner.tag; } set { owner.tag = value; } }
-        public bool CompareTag(string other) { return owner.tag == other; }
 
         public T GetComponent<T>() { return owner.GetComponent<T>(); }
         public Component GetComponent(Type type) { return owner.GetComponent(type); }
-        public T[] GetComponents<T>() { return owner.GetComponents<T>(); }
         public T GetComponentInChildren<T>() { return owner.GetComponentInChildren<T>(); }
-        public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return owner.GetComponentsInChildren<T>(includeInactive); }
     }
 
     public class Behaviour : Component
@@ -207,21 +196,9 @@ namespace UnityEngine
     public class MonoBehaviour : Behaviour
     {
         public Coroutine StartCoroutine(IEnumerator routine) { return EngineHost.StartRoutine(this, routine, null); }
-        public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null); }
-        public Coroutine StartCoroutine(string methodName, object value)
-        {
-            MethodInfo m = EngineHost.FindMethod(GetType(), methodName, value == null ? 0 : 1);
-            IEnumerator routine = (IEnumerator)m.Invoke(this, value == null ? null : new[] { value });
-            return EngineHost.StartRoutine(this, routine, methodName);
-        }
         public void StopCoroutine(string methodName)
         {
             foreach (Coroutine c in EngineHost.routines.Where(r => r.owner == this && r.methodName == methodName)) c.done = true;
-        }
-        public void StopCoroutine(Coroutine routine) { if (routine != null) routine.done = true; }
-        public void StopCoroutine(IEnumerator routine)
-        {
-            foreach (Coroutine c in EngineHost.routines.Where(r => r.owner == this && r.stack.Contains(routine))) c.done = true;
         }
         public void StopAllCoroutines()
         {
@@ -232,8 +209,6 @@ namespace UnityEngine
         {
             EngineHost.invokes.Add(new EngineHost.PendingInvoke { target = this, method = methodName, due = Time.time + time });
         }
-        public void CancelInvoke() { EngineHost.invokes.RemoveAll(i => i.target == this); }
-        public bool IsInvoking(string methodName) { return EngineHost.invokes.Any(i => i.target == this && i.method == methodName); }
 
         public static void print(object message) { Debug.Log(message); }
     }

@@ -5,7 +5,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
-using UnityEngine.SceneManagement;
 
 namespace UnityEngine
 {
@@ -32,7 +31,6 @@ namespace UnityEngine
         public static readonly List<string> OpenedUrls = new List<string>();
         public static bool QuitRequested { get; internal set; }
         public static string ActiveScene { get; private set; } = "";
-        public static int FrameCount { get; private set; }
         public static bool Echo = true;
 
         public static void RegisterScene(string name, Action build)
@@ -71,9 +69,6 @@ namespace UnityEngine
             pendingAsync = operation;
         }
 
-        internal static int SceneIndex(string name) { return sceneOrder.IndexOf(name); }
-        internal static string SceneName(int index) { return index >= 0 && index < sceneOrder.Count ? sceneOrder[index] : null; }
-
         // Input fed by the host: a press or release holds as Down / Up for the next frame only.
         public static void Press(string button) { Input.Set(button, true); }
         public static void Release(string button) { Input.Set(button, false); }
@@ -100,8 +95,6 @@ namespace UnityEngine
         /// <summary>One frame: time, Starts, a fixed step, Updates, routines, OnGUI, end of frame, destroys.</summary>
         public static void Step(float dt = 1f / 60f)
         {
-            FrameCount++;
-            Time.unscaledDeltaTime = dt;
             Time.unscaledTime += dt;
             Time.deltaTime = dt * Time.timeScale;
             Time.time += Time.deltaTime;
@@ -169,8 +162,8 @@ namespace UnityEngine
             objects.Clear(); routines.Clear(); invokes.Clear(); destroyQueue.Clear();
             scenes.Clear(); sceneOrder.Clear(); guiClicks.Clear(); overlaps.Clear(); Log.Clear(); OpenedUrls.Clear();
             pendingLoad = null; pendingAsync = null; building = null;
-            QuitRequested = false; ActiveScene = ""; FrameCount = 0;
-            Time.time = Time.deltaTime = Time.unscaledTime = Time.unscaledDeltaTime = 0; Time.timeScale = 1;
+            QuitRequested = false; ActiveScene = "";
+            Time.time = Time.deltaTime = Time.unscaledTime = 0; Time.timeScale = 1;
             Input.Clear(); LayerMask.ResetDeclared(); Screen.Reset();
             Cursor.visible = true; Cursor.lockState = CursorLockMode.None;
         }

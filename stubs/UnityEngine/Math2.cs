@@ -15,15 +15,6 @@ namespace UnityEngine
         public static float value { get { lock (gate) return (float)(rng.Next(0x1000001) / (double)0x1000000); } }
 
         public static float Range(float min, float max) => min + (max - min) * value;
-        public static int Range(int min, int max)
-        {
-            lock (gate)
-            {
-                if (min < max) return rng.Next(min, max);
-                if (min > max) return rng.Next(max + 1, min + 1);
-                return min;
-            }
-        }
 
         public static Quaternion rotation
         {
@@ -34,56 +25,11 @@ namespace UnityEngine
                 return new Quaternion(a * MathF.Sin(u2), a * MathF.Cos(u2), b * MathF.Sin(u3), b * MathF.Cos(u3));
             }
         }
-
-        public static Vector2 insideUnitCircle
-        {
-            get
-            {
-                while (true)
-                {
-                    var v = new Vector2(value * 2f - 1f, value * 2f - 1f);
-                    if (v.sqrMagnitude <= 1f) return v;
-                }
-            }
-        }
-
-        public static Vector3 insideUnitSphere
-        {
-            get
-            {
-                while (true)
-                {
-                    var v = new Vector3(value * 2f - 1f, value * 2f - 1f, value * 2f - 1f);
-                    if (v.sqrMagnitude <= 1f) return v;
-                }
-            }
-        }
-
-        public static Vector3 onUnitSphere
-        {
-            get
-            {
-                while (true)
-                {
-                    var v = insideUnitSphere;
-                    if (v.sqrMagnitude > 1e-4f) return v.normalized;
-                }
-            }
-        }
     }
 
     public struct Rect
     {
-        public float x, y, width, height;
-        public Rect(float x, float y, float width, float height) { this.x = x; this.y = y; this.width = width; this.height = height; }
-        public float xMin => MathF.Min(x, x + width);
-        public float xMax => MathF.Max(x, x + width);
-        public float yMin => MathF.Min(y, y + height);
-        public float yMax => MathF.Max(y, y + height);
-        public Vector2 center => new Vector2(x + width / 2f, y + height / 2f);
-        public Vector2 size => new Vector2(width, height);
-        public Vector2 position => new Vector2(x, y);
-        public bool Contains(Vector2 p) => p.x >= xMin && p.x < xMax && p.y >= yMin && p.y < yMax;
+        public Rect(float x, float y, float width, float height) { }
     }
 
     public struct Resolution
@@ -106,25 +52,9 @@ namespace UnityEngine
     {
         private readonly List<Keyframe> list = new List<Keyframe>();
 
-        public AnimationCurve(params Keyframe[] keys) { this.keys = keys; }
-
-        public Keyframe[] keys
-        {
-            get => list.ToArray();
-            set { list.Clear(); if (value != null) list.AddRange(value); Sort(); }
-        }
-        public int length => list.Count;
+        public AnimationCurve(params Keyframe[] keys) { if (keys != null) list.AddRange(keys); Sort(); }
 
         private void Sort() => list.Sort((p, q) => p.time.CompareTo(q.time));
-
-        public int AddKey(float time, float value) => AddKey(new Keyframe(time, value));
-        public int AddKey(Keyframe key)
-        {
-            if (list.Exists(k => k.time == key.time)) return -1;
-            list.Add(key);
-            Sort();
-            return list.FindIndex(k => k.time == key.time);
-        }
 
         // Cubic Hermite between neighbouring keys, held at the end values outside the key range.
         public float Evaluate(float t)
@@ -150,12 +80,6 @@ namespace UnityEngine
             float slope = (valueEnd - valueStart) / (timeEnd - timeStart);
             return new AnimationCurve(new Keyframe(timeStart, valueStart, 0f, slope), new Keyframe(timeEnd, valueEnd, slope, 0f));
         }
-
-        public static AnimationCurve EaseInOut(float timeStart, float valueStart, float timeEnd, float valueEnd)
-        {
-            if (timeStart == timeEnd) return new AnimationCurve(new Keyframe(timeStart, valueStart));
-            return new AnimationCurve(new Keyframe(timeStart, valueStart), new Keyframe(timeEnd, valueEnd));
-        }
     }
 
     public struct LayerMask
@@ -167,7 +91,6 @@ namespace UnityEngine
         static LayerMask() { ResetDeclared(); }
 
         private int mask;
-        public int value { get => mask; set => mask = value; }
 
         public static implicit operator int(LayerMask m) => m.mask;
         public static implicit operator LayerMask(int v) => new LayerMask { mask = v };
@@ -176,23 +99,6 @@ namespace UnityEngine
         {
             if (layerName == null) return -1;
             lock (gate) return Array.IndexOf(names, layerName);
-        }
-
-        public static string LayerToName(int layer)
-        {
-            if (layer < 0 || layer >= 32) return "";
-            lock (gate) return names[layer] ?? "";
-        }
-
-        public static int GetMask(params string[] layerNames)
-        {
-            int m = 0;
-            foreach (string n in layerNames)
-            {
-                int l = NameToLayer(n);
-                if (l != -1) m |= 1 << l;
-            }
-            return m;
         }
 
         public static int DeclareLayer(string name)

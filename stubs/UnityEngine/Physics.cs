@@ -19,7 +19,6 @@ namespace UnityEngine
         public Collider collider { get; internal set; }
         public Vector3 point { get; internal set; }
         public float distance { get; internal set; }
-        public Transform transform { get { return collider == null ? null : collider.transform; } }
     }
 
     public struct Bounds
@@ -27,7 +26,6 @@ namespace UnityEngine
         public Vector3 center;
         public Vector3 extents;
         public Bounds(Vector3 center, Vector3 size) { this.center = center; extents = size * 0.5f; }
-        public Vector3 size { get { return extents * 2f; } }
         public Vector3 min { get { return center - extents; } }
         public Vector3 max { get { return center + extents; } }
 
@@ -63,7 +61,6 @@ namespace UnityEngine
         internal bool isEnabled = true;
         public bool enabled { get { return isEnabled; } set { isEnabled = value; } }
         public bool isTrigger;
-        public Rigidbody attachedRigidbody { get { return GetComponent<Rigidbody>(); } }
 
         /// <summary>The world box this collider covers.</summary>
         public virtual Bounds bounds { get { return WorldBox(Vector3.zero, Vector3.one); } }
@@ -99,42 +96,13 @@ namespace UnityEngine
 
     public class MeshCollider : Collider { }
 
-    public class SphereCollider : Collider
-    {
-        public Vector3 center = Vector3.zero;
-        public float radius = 0.5f;
-
-        private float WorldRadius
-        {
-            get { Vector3 s = transform.lossyScale; return radius * Mathf.Max(Mathf.Abs(s.x), Mathf.Max(Mathf.Abs(s.y), Mathf.Abs(s.z))); }
-        }
-
-        public override Bounds bounds
-        {
-            get { return new Bounds(transform.TransformPoint(center), Vector3.one * (2f * WorldRadius)); }
-        }
-
-        internal override float Cast(Ray ray, float radius)
-        {
-            Vector3 c = transform.TransformPoint(center), oc = ray.origin - c;
-            float r = WorldRadius + radius, b = Vector3.Dot(oc, ray.direction), q = oc.sqrMagnitude - r * r;
-            if (q <= 0) return -1;
-            float disc = b * b - q;
-            if (disc < 0) return -1;
-            float t = -b - Mathf.Sqrt(disc);
-            return t >= 0 ? t : -1;
-        }
-    }
-
     public class Rigidbody : Component
     {
         public bool isKinematic;
         public bool useGravity = true;
         public float mass = 1f;
         public Vector3 velocity;
-        public Vector3 angularVelocity;
 
-        public void AddForce(Vector3 force) { AddForce(force, ForceMode.Force); }
         public void AddForce(Vector3 force, ForceMode mode)
         {
             if (isKinematic) return;
@@ -180,11 +148,6 @@ namespace UnityEngine
         public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance = float.PositiveInfinity, int layerMask = -1)
         {
             return Cast(new Ray(origin, direction), 0f, out hitInfo, maxDistance, layerMask);
-        }
-
-        public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance = float.PositiveInfinity, int layerMask = -1)
-        {
-            return Cast(new Ray(origin, direction), 0f, out _, maxDistance, layerMask);
         }
 
         public static bool SphereCast(Ray ray, float radius, out RaycastHit hitInfo, float maxDistance = float.PositiveInfinity, int layerMask = -1)

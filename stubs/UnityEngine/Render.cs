@@ -7,8 +7,7 @@ namespace UnityEngine
     [Flags]
     public enum HideFlags
     {
-        None = 0, HideInHierarchy = 1, HideInInspector = 2, DontSaveInEditor = 4, NotEditable = 8,
-        DontSaveInBuild = 16, DontUnloadUnusedAsset = 32, DontSave = 52, HideAndDontSave = 61
+        HideAndDontSave = 61
     }
 
     public class Shader : Object
@@ -65,16 +64,11 @@ namespace UnityEngine
         public Vector2 GetTextureScale(string name) { Vector2 v; return m_TextureScales.TryGetValue(name, out v) ? v : new Vector2(1f, 1f); }
     }
 
-    public class Texture : Object
-    {
-        public int width;
-        public int height;
-    }
+    public class Texture : Object { }
 
     public class RenderTexture : Texture
     {
-        public int depth;
-        public RenderTexture(int width, int height, int depth) { this.width = width; this.height = height; this.depth = depth; }
+        public RenderTexture(int width, int height, int depth) { }
     }
 
     public class MovieTexture : Texture
@@ -91,8 +85,6 @@ namespace UnityEngine
             m_Playing = true;
             m_StartTime = Time.unscaledTime;
         }
-
-        public void Stop() { m_Playing = false; }
     }
 
     public class Renderer : Component
@@ -138,13 +130,10 @@ namespace UnityEngine
     {
         public float intensity = 1f;
         public float range = 10f;
-        public Color color = new Color(1f, 1f, 1f, 1f);
     }
 
     public class Camera : Behaviour
     {
-        public float fieldOfView = 60f;
-
         public static Camera main
         {
             get
@@ -188,12 +177,6 @@ namespace UnityEngine
         float m_StartTime;    // Time.time when playing (re)started from m_Time
         bool m_Playing;
         bool m_Finished;      // reached the end on its own: the next Play starts over
-
-        public float speed
-        {
-            get { return m_Speed; }
-            set { Settle(); m_Time = time; m_StartTime = Time.time; m_Speed = value; }
-        }
 
         public float time
         {

@@ -10,7 +10,6 @@ namespace UnityEngine
         public static float time { get; internal set; }
         public static float deltaTime { get; internal set; }
         public static float unscaledTime { get; internal set; }
-        public static float unscaledDeltaTime { get; internal set; }
         public static float timeScale = 1f;
     }
 
@@ -31,9 +30,7 @@ namespace UnityEngine
         public static bool GetButton(string buttonName) { return held.Contains(buttonName); }
         public static bool GetButtonDown(string buttonName) { return down.Contains(buttonName); }
         public static bool GetButtonUp(string buttonName) { return up.Contains(buttonName); }
-        public static bool GetKey(KeyCode key) { return held.Contains(key.ToString()); }
         public static bool GetKeyDown(KeyCode key) { return down.Contains(key.ToString()); }
-        public static bool GetKeyUp(KeyCode key) { return up.Contains(key.ToString()); }
         public static float GetAxis(string axisName) { return axes.TryGetValue(axisName, out float v) ? v : 0f; }
     }
 
@@ -78,10 +75,8 @@ namespace UnityEngine
         public static bool isPlaying { get { return true; } }
         public static string streamingAssetsPath { get { return System.IO.Path.Combine(AppContext.BaseDirectory, "StreamingAssets"); } }
         public static string loadedLevelName { get { return EngineHost.ActiveScene; } }
-        public static int loadedLevel { get { return EngineHost.SceneIndex(EngineHost.ActiveScene); } }
 
         public static void LoadLevel(string name) { EngineHost.RequestLoad(name, null); }
-        public static void LoadLevel(int index) { EngineHost.RequestLoad(EngineHost.SceneName(index), null); }
 
         public static void Quit()
         {
@@ -108,12 +103,8 @@ namespace UnityEngine
     public static class Debug
     {
         public static void Log(object message) { Write(message == null ? "Null" : message.ToString()); }
-        public static void LogWarning(object message) { Write("Warning: " + message); }
         public static void LogError(object message) { Write("Error: " + message); }
-        public static void DrawRay(Vector3 start, Vector3 dir) { }
         public static void DrawRay(Vector3 start, Vector3 dir, Color color) { }
-        public static void DrawRay(Vector3 start, Vector3 dir, Color color, float duration) { }
-        public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
 
         private static string last;
         private static int repeats;
@@ -136,7 +127,6 @@ namespace UnityEngine.SceneManagement
     public struct Scene
     {
         public string name { get; internal set; }
-        public int buildIndex { get; internal set; }
         public bool isLoaded { get; internal set; }
     }
 
@@ -145,7 +135,6 @@ namespace UnityEngine.SceneManagement
         public static int sceneCount { get { return 1; } }
 
         public static void LoadScene(string sceneName) { EngineHost.RequestLoad(sceneName, null); }
-        public static void LoadScene(int sceneBuildIndex) { EngineHost.RequestLoad(EngineHost.SceneName(sceneBuildIndex), null); }
 
         public static AsyncOperation LoadSceneAsync(string sceneName)
         {
@@ -158,7 +147,7 @@ namespace UnityEngine.SceneManagement
 
         public static Scene GetSceneByName(string name)
         {
-            return new Scene { name = name, buildIndex = EngineHost.SceneIndex(name), isLoaded = name == EngineHost.ActiveScene && name != "" };
+            return new Scene { name = name, isLoaded = name == EngineHost.ActiveScene && name != "" };
         }
     }
 }

@@ -19,7 +19,6 @@ namespace UnityEngine
             set { SetParent(value, true); }
         }
 
-        public void SetParent(Transform newParent) { SetParent(newParent, true); }
         public void SetParent(Transform newParent, bool worldPositionStays)
         {
             Vector3 pos = position, scale = lossyScale;
@@ -35,8 +34,6 @@ namespace UnityEngine
         }
 
         private static float Div(float a, float b) { return b == 0 ? 0 : a / b; }
-
-        public Transform root { get { return parentTransform == null ? this : parentTransform.root; } }
 
         public Vector3 lossyScale
         {
@@ -56,7 +53,6 @@ namespace UnityEngine
         }
 
         public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
-        public Vector3 localEulerAngles { get { return localRotation.eulerAngles; } set { localRotation = Quaternion.Euler(value); } }
 
         public Vector3 forward { get { return rotation * Vector3.forward; } }
         public Vector3 up { get { return rotation * Vector3.up; } }
@@ -68,7 +64,6 @@ namespace UnityEngine
             Vector3 local = Quaternion.Inverse(rotation) * (point - position), s = lossyScale;
             return new Vector3(Div(local.x, s.x), Div(local.y, s.y), Div(local.z, s.z));
         }
-        public Vector3 TransformDirection(Vector3 direction) { return rotation * direction; }
 
         public int childCount { get { return children.Count; } }
         public Transform GetChild(int index) { return children[index]; }
@@ -87,15 +82,11 @@ namespace UnityEngine
             parentTransform.children.Add(this);
         }
 
-        public void LookAt(Transform target) { LookAt(target.position); }
         public void LookAt(Vector3 worldPosition)
         {
             Vector3 dir = worldPosition - position;
             if (dir.sqrMagnitude > 0) rotation = Quaternion.LookRotation(dir, Vector3.up);
         }
-
-        public void Rotate(Vector3 eulers) { localRotation = localRotation * Quaternion.Euler(eulers); }
-        public void Rotate(float x, float y, float z) { Rotate(new Vector3(x, y, z)); }
 
         public void RotateAround(Vector3 point, Vector3 axis, float angle)
         {
@@ -105,8 +96,6 @@ namespace UnityEngine
         }
 
         public void RotateAround(Vector3 axis, float angle) { rotation = Quaternion.AngleAxis(angle, axis) * rotation; }
-
-        public void Translate(Vector3 translation) { position += rotation * translation; }
 
         public IEnumerator GetEnumerator() { return new List<Transform>(children).GetEnumerator(); }
     }

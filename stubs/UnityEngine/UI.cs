@@ -15,8 +15,6 @@ namespace UnityEngine.Events
         List<UnityAction> m_Listeners = new List<UnityAction>();
 
         public void AddListener(UnityAction call) { if (call == null) throw new ArgumentNullException(nameof(call)); m_Listeners.Add(call); }
-        public void RemoveListener(UnityAction call) { m_Listeners.RemoveAll(l => l == call); }
-        public void RemoveAllListeners() { m_Listeners.Clear(); }
         public void Invoke() { foreach (var l in m_Listeners.ToArray()) l(); }
     }
 
@@ -26,8 +24,6 @@ namespace UnityEngine.Events
         List<UnityAction<T0>> m_Listeners = new List<UnityAction<T0>>();
 
         public void AddListener(UnityAction<T0> call) { if (call == null) throw new ArgumentNullException(nameof(call)); m_Listeners.Add(call); }
-        public void RemoveListener(UnityAction<T0> call) { m_Listeners.RemoveAll(l => l == call); }
-        public void RemoveAllListeners() { m_Listeners.Clear(); }
         public void Invoke(T0 arg0) { foreach (var l in m_Listeners.ToArray()) l(arg0); }
     }
 }
@@ -89,19 +85,13 @@ namespace UnityEngine.UI
         public string text = "";
     }
 
-    public class RawImage : Graphic
-    {
-        public Texture texture;
-    }
+    public class RawImage : Graphic { }
 
     public class Slider : MonoBehaviour
     {
         float m_MinValue;
         float m_MaxValue = 1f;
         float m_Value;
-
-        public float minValue { get { return m_MinValue; } set { m_MinValue = value; this.value = m_Value; } }
-        public float maxValue { get { return m_MaxValue; } set { m_MaxValue = value; this.value = m_Value; } }
 
         public float value
         {
@@ -125,22 +115,14 @@ namespace UnityEngine.UI
         {
             public string text;
             public OptionData() { }
-            public OptionData(string text) { this.text = text; }
         }
 
         List<OptionData> m_Options = new List<OptionData>();
-        int m_Value;
 
         public List<OptionData> options
         {
             get { if (m_Options == null) m_Options = new List<OptionData>(); return m_Options; }
             set { m_Options = value ?? new List<OptionData>(); }
-        }
-
-        public int value
-        {
-            get { return m_Value; }
-            set { m_Value = Math.Clamp(value, 0, Math.Max(0, options.Count - 1)); }
         }
     }
 
