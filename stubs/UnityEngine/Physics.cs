@@ -1,4 +1,4 @@
-// Stand-in for the engine's physics: colliders as world boxes and spheres, ray and sphere casts,
+// Stand-in for the engine's physics: colliders as world boxes, ray and sphere casts, triggers,
 // and a Rigidbody whose forces change its velocity.
 using System.Collections.Generic;
 using System.Linq;
