@@ -21,12 +21,6 @@ public class FlowTests : GameTest
     static void Load(string name) { EngineHost.LoadScene(name); }
     static void NoErrors() { Assert.False(LoggedError()); }
 
-    static void Scene(string name, Action build)
-    {
-        EngineHost.RegisterScene(name, build);
-        Load(name);
-    }
-
     [Theory]
     [InlineData(1920, 1080, "Splash1080", "Splash1050", "1080p")]
     [InlineData(1680, 1050, "Splash1050", "Splash1080", "1050p")]
@@ -187,7 +181,7 @@ public class FlowTests : GameTest
     [InlineData(2f, 1f)]
     public void SceneEndLoadsAfterTheLongerFade(float curtain, float panel)
     {
-        Scene("End", () =>
+        Build("End", () =>
         {
             Scenes.Scene1Layout();
             SceneEnd end = Scenes.Add<SceneEnd>("SceneEnd").Set("curtainLerpTime", curtain).Set("textPanelLerpTime", panel).Set("nextScene", "MainMenu");
@@ -234,16 +228,16 @@ public class FlowTests : GameTest
     {
         foreach (string name in new[] { "Credits", "End", "Load", "Splash", "MainMenu" })
         {
-            Scene(name, Scenes.Scene1Layout);
+            Build(name, Scenes.Scene1Layout);
             Tap("Pause");
             Assert.False(GM.Paused);
         }
-        Scene("Scene1Layout", Scenes.Scene1Layout);
+        Build("Scene1Layout", Scenes.Scene1Layout);
         Run(0.5f);
         Tap("Interact");
         Tap("Pause");
         Assert.False(GM.Paused || G.CheckActive("ReadPanel"));
-        Scene("Scene6bLayout", Scenes.Scene1Layout);
+        Build("Scene6bLayout", Scenes.Scene1Layout);
         Run(0.5f);
         Tap("Interact");
         Tap("Pause");
@@ -286,7 +280,7 @@ public class FlowTests : GameTest
     [Fact]
     public void PostGameWaitsForThreeSubmits()
     {
-        Scene("Final", () => { Scenes.Managers(); Scenes.Add<DemoEndSceneStart>("Start"); });
+        Build("Final", () => { Scenes.Managers(); Scenes.Add<DemoEndSceneStart>("Start"); });
         PostGamePanelEvents post = G.PostGamePanel;
         Run(1f);
         Assert.Equal("FinalMessage", Music.name);
@@ -323,7 +317,7 @@ public class FlowTests : GameTest
         AudioClip c169 = AudioClip.Create("a", 2f), c1610 = AudioClip.Create("b", 2f);
         RawImage image = null;
         AudioSource source = null;
-        Scene("Credits", () =>
+        Build("Credits", () =>
         {
             Scenes.Managers();
             GameObject go = Scenes.Make("Movie");
@@ -347,7 +341,7 @@ public class FlowTests : GameTest
     [Fact]
     public void ControlTooltipShowsForFive()
     {
-        Scene("Tip", () => { Scenes.Managers(); Scenes.Add<ControlTooltipToggle>("Tip"); });
+        Build("Tip", () => { Scenes.Managers(); Scenes.Add<ControlTooltipToggle>("Tip"); });
         Run(5.9f);
         Assert.False(G.CheckActive("InstructionsTooltip"));
         Run(0.7f);
@@ -363,7 +357,7 @@ public class FlowTests : GameTest
     [Fact]
     public void DebugMenuRebuildsTriggerZones()
     {
-        Scene("Zones", () =>
+        Build("Zones", () =>
         {
             Scenes.Managers();
             Transform z = Scenes.Make("TriggerZones").transform;
@@ -400,7 +394,7 @@ public class FlowTests : GameTest
     public void LevelLoaderLoadsOnAwakeOrStart(string on, string name, string level, string expected)
     {
         object load = Enum.Parse(typeof(LevelLoader).GetNestedType("LoadOn", System.Reflection.BindingFlags.NonPublic), on);
-        Scene("Loader", () => Scenes.Add<LevelLoader>("Loader").Set("_load", load).Set("_level", level).Set("loadSceneName", name));
+        Build("Loader", () => Scenes.Add<LevelLoader>("Loader").Set("_load", load).Set("_level", level).Set("loadSceneName", name));
         Run(0.1f);
         Assert.Equal(expected, Active);
         Assert.Equal(level == "Missing", LoggedError());
@@ -411,7 +405,7 @@ public class FlowTests : GameTest
     {
         Load("Splash");
         Component[] first = { GM, G, M, NewConductor.Instance };
-        Scene("Copies", () =>
+        Build("Copies", () =>
         {
             Scenes.Managers();
             foreach (Component c in first) Object.Instantiate(c.gameObject);

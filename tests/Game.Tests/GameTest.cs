@@ -17,6 +17,13 @@ public abstract class GameTest : IDisposable
 
     public void Dispose() { EngineHost.Reset(); }
 
+    /// <summary>Registers a test's own scene and loads it.</summary>
+    protected static void Build(string name, Action build)
+    {
+        EngineHost.RegisterScene(name, build);
+        EngineHost.LoadScene(name);
+    }
+
     protected static void Run(float seconds) { EngineHost.Run(seconds); }
 
     /// <summary>A button tapped: down for one frame, up the next.</summary>

@@ -14,8 +14,7 @@ public class InteractionTests : GameTest
     // A scene built like the example's: managers, the Player at the origin facing +z, the test's objects.
     internal static InteractionFSM Load(Action build)
     {
-        EngineHost.RegisterScene("Test", () => { Scenes.Managers(); Scenes.Player(Vector3.zero); build(); });
-        EngineHost.LoadScene("Test");
+        Build("Test", () => { Scenes.Managers(); Scenes.Player(Vector3.zero); build(); });
         EngineHost.Step();
         return GameObject.Find("Player").GetComponent<InteractionFSM>();
     }

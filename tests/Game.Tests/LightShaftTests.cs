@@ -24,8 +24,7 @@ public class LightShaftTests : GameTest
     /// <summary>Loads a scene of this build and steps its first frame.</summary>
     static void Load(Action build)
     {
-        EngineHost.RegisterScene("Shafts", build);
-        EngineHost.LoadScene("Shafts");
+        Build("Shafts", build);
         EngineHost.Step();
     }
 

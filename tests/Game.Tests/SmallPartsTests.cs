@@ -19,8 +19,7 @@ public class SmallPartsTests : GameTest
 
     static void Load(System.Action build)
     {
-        EngineHost.RegisterScene("Parts", build);
-        EngineHost.LoadScene("Parts");
+        Build("Parts", build);
         EngineHost.Step();
     }
 
