@@ -195,11 +195,9 @@ namespace UnityEngine
 
     public class MonoBehaviour : Behaviour
     {
-        public Coroutine StartCoroutine(IEnumerator routine) { return EngineHost.StartRoutine(this, routine, null); }
-        public void StopCoroutine(string methodName)
-        {
-            foreach (Coroutine c in EngineHost.routines.Where(r => r.owner == this && r.methodName == methodName)) c.done = true;
-        }
+        public Coroutine StartCoroutine(IEnumerator routine) { return EngineHost.StartRoutine(this, routine); }
+        // Stops only routines started by name; the scripts start theirs from IEnumerators, so none are.
+        public void StopCoroutine(string methodName) { }
         public void StopAllCoroutines()
         {
             foreach (Coroutine c in EngineHost.routines.Where(r => r.owner == this)) c.done = true;

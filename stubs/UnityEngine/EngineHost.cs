@@ -104,7 +104,7 @@ namespace UnityEngine
                 if (!b.isActiveAndEnabled) continue;
                 b.started = true;
                 object r = SendMessage(b, "Start");
-                if (r is IEnumerator e) StartRoutine(b, e, null);
+                if (r is IEnumerator e) StartRoutine(b, e);
             }
 
             if (Time.timeScale > 0)
@@ -232,9 +232,9 @@ namespace UnityEngine
             catch (TargetInvocationException e) { Debug.LogError(e.InnerException.ToString()); return null; }
         }
 
-        internal static Coroutine StartRoutine(MonoBehaviour owner, IEnumerator routine, string methodName)
+        internal static Coroutine StartRoutine(MonoBehaviour owner, IEnumerator routine)
         {
-            Coroutine c = new Coroutine { owner = owner, methodName = methodName };
+            Coroutine c = new Coroutine { owner = owner };
             c.stack.Push(routine);
             routines.Add(c);
             Advance(c);

@@ -172,7 +172,6 @@ namespace UnityEngine
         public string name;
         public float length;
         internal Animation owner;
-        float m_Speed = 1f;
         float m_Time;         // time at m_StartTime while playing, else the current time
         float m_StartTime;    // Time.time when playing (re)started from m_Time
         bool m_Playing;
@@ -180,7 +179,7 @@ namespace UnityEngine
 
         public float time
         {
-            get { Settle(); return m_Playing ? m_Time + (Time.time - m_StartTime) * m_Speed : m_Time; }
+            get { Settle(); return m_Playing ? m_Time + (Time.time - m_StartTime) : m_Time; }
             set { m_Time = value; m_StartTime = Time.time; m_Finished = false; }
         }
 
@@ -197,7 +196,7 @@ namespace UnityEngine
         internal void Play()
         {
             Settle();
-            if (m_Finished) { m_Time = m_Speed < 0f ? length : 0f; m_Finished = false; }
+            if (m_Finished) { m_Time = 0f; m_Finished = false; }
             if (!m_Playing) { m_Playing = true; m_StartTime = Time.time; }
         }
 
@@ -209,13 +208,11 @@ namespace UnityEngine
             m_Finished = false;
         }
 
-        // Stops the state once its time has run off either end of the clip, leaving it at that end.
+        // Stops the state once its time has run off the end of the clip, leaving it at the end.
         void Settle()
         {
             if (!m_Playing) return;
-            float t = m_Time + (Time.time - m_StartTime) * m_Speed;
-            if (t >= length && m_Speed > 0f) { m_Time = length; m_Playing = false; m_Finished = true; }
-            else if (t <= 0f && m_Speed < 0f) { m_Time = 0f; m_Playing = false; m_Finished = true; }
+            if (m_Time + (Time.time - m_StartTime) >= length) { m_Time = length; m_Playing = false; m_Finished = true; }
         }
     }
 

@@ -89,19 +89,10 @@ namespace UnityEngine.UI
 
     public class Slider : MonoBehaviour
     {
-        float m_MinValue;
-        float m_MaxValue = 1f;
         float m_Value;
 
-        public float value
-        {
-            get { return m_Value; }
-            set
-            {
-                float lo = Math.Min(m_MinValue, m_MaxValue), hi = Math.Max(m_MinValue, m_MaxValue);
-                m_Value = value < lo ? lo : value > hi ? hi : value;
-            }
-        }
+        // Kept within the slider's default range, 0 to 1.
+        public float value { get { return m_Value; } set { m_Value = Mathf.Clamp01(value); } }
     }
 
     public class Toggle : MonoBehaviour
