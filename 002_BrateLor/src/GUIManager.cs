@@ -29,11 +29,6 @@ public class GUIManager : MonoBehaviour
     /// </summary>
     public void Register(GameObject panel, GameObject firstSelected)
     {
-        if (panel == null)
-        {
-            Debug.Log("GUIManager: cannot register a null panel");
-            return;
-        }
         panels[panel.name] = panel;
         this.firstSelected[panel.name] = firstSelected;
     }
@@ -84,7 +79,7 @@ public class GUIManager : MonoBehaviour
     private GameObject getPanel(string name)
     {
         GameObject panel;
-        if (name != null && panels.TryGetValue(name, out panel) && panel != null)
+        if (panels.TryGetValue(name, out panel) && panel != null)
         {
             return panel;
         }

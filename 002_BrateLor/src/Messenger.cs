@@ -57,11 +57,8 @@ public static class Messenger
 
     private static Delegate getListeners(string eventType)
     {
-        Delegate listeners = null;
-        if (eventType != null)
-        {
-            eventTable.TryGetValue(eventType, out listeners);
-        }
+        Delegate listeners;
+        eventTable.TryGetValue(eventType, out listeners);
         return listeners;
     }
 

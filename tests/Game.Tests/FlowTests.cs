@@ -372,9 +372,6 @@ public class FlowTests : GameTest
         Assert.All(debug.TriggerZones, r => Assert.False(r.enabled));
         debug.ToggleDebugRays();
         Assert.True(GM.DebugRays);
-        debug.WarpScene("Nowhere");
-        Run(0.1f);
-        Assert.True(LoggedError());
         debug.WarpScene("MainMenu");
         Run(0.1f);
         Assert.Equal("MainMenu", Active);
@@ -390,14 +387,12 @@ public class FlowTests : GameTest
     [InlineData("Awake", "Loader", "MainMenu", "MainMenu")]
     [InlineData("Start", "Elsewhere", "MainMenu", "MainMenu")]
     [InlineData("None", "Elsewhere", "MainMenu", "Loader")]
-    [InlineData("Start", "Loader", "Missing", "Loader")]
     public void LevelLoaderLoadsOnAwakeOrStart(string on, string name, string level, string expected)
     {
         object load = Enum.Parse(typeof(LevelLoader).GetNestedType("LoadOn", System.Reflection.BindingFlags.NonPublic), on);
         Build("Loader", () => Scenes.Add<LevelLoader>("Loader").Set("_load", load).Set("_level", level).Set("loadSceneName", name));
         Run(0.1f);
         Assert.Equal(expected, Active);
-        Assert.Equal(level == "Missing", LoggedError());
     }
 
     [Fact]

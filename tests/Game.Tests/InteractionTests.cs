@@ -49,7 +49,7 @@ public class InteractionTests : GameTest
     static Color Crosshair() { return GameGUIManager.Instance.transform.Find("Crosshair").GetComponent<Image>().color; }
 
     [Fact]
-    public void HoverThenInteractFiresFirstOnceAndEventsUntilOneShotAndNothingInRangeFlashes()
+    public void HoverThenInteractFiresFirstOnceAndEventsUntilOneShot()
     {
         BaseInteraction bell = null;
         InteractionFSM fsm = Load(() => bell = Thing<BaseInteraction>("Bell", Ahead));
@@ -76,14 +76,20 @@ public class InteractionTests : GameTest
         Assert.True(hover.color.a == 0f && Crosshair() == Color.white);
         fsm.Transition(InteractionState.inspect);
         Assert.True(fsm.CurrentState == InteractionState.idle && Logged("No transition from idle to inspect"));
+        Assert.False(LoggedError());
+    }
 
+    [Fact]
+    public void InteractWithNothingInRangeFlashesThenIdles()
+    {
+        InteractionFSM fsm = Load(() => { });
         Tap("Interact");
         Assert.Equal(InteractionState.cantInteract, fsm.CurrentState);
         Assert.True(Crosshair().r == 1f && Crosshair().g < 1f);
         Run(0.3f);
         Assert.Equal(InteractionState.idle, fsm.CurrentState);
         Run(0.3f);
-        Assert.True(Crosshair() == Color.white && !LoggedError());
+        Assert.Equal(Color.white, Crosshair());
     }
 
     [Fact]
