@@ -25,12 +25,14 @@ public class GUIManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Registers a panel under its name; registering the same name again replaces the old one.
+    /// Registers a panel under its name, hidden until it is shown by name; registering the same
+    /// name again replaces the old one.
     /// </summary>
     public void Register(GameObject panel, GameObject firstSelected)
     {
         panels[panel.name] = panel;
         this.firstSelected[panel.name] = firstSelected;
+        panel.SetActive(false);
     }
 
     public void Show(string name)

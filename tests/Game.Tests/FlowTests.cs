@@ -32,7 +32,7 @@ public class FlowTests : GameTest
         Run(1f);
         Assert.True(Logged(line));
         Assert.InRange(Find<Image>(shown).color.a, 0.4f, 0.6f);
-        Assert.Equal(1f, Find<Image>(other).color.a);
+        Assert.Equal(0f, Find<Image>(other).color.a);
         Run(4.9f);
         Assert.Equal("Splash", Active);
         Run(0.3f);
@@ -45,6 +45,7 @@ public class FlowTests : GameTest
         Load("MainMenu");
         Run(0.1f);
         foreach (string p in new[] { "Crosshair", "GazeCrosshair", "InteractPanel", "Curtain" }) Assert.False(G.CheckActive(p));
+        Assert.False(M.CheckActive("MainMenuPanel") || M.CheckActive("StartGameText"));
         Assert.Equal("MainMenu", Music.name);
         Run(2.6f);
         Assert.False(M.CheckActive("StartGameCurtain"));
@@ -418,7 +419,7 @@ public class FlowTests : GameTest
         Run(0.1f);
         Assert.True(Cursor.visible);
         M.SetStartGameCurtainClosed();
-        Assert.Equal(1f, Find<Image>("StartGameCurtain").color.a);
+        Assert.Equal(1f, M.transform.Find("StartGameCurtain").GetComponent<Image>().color.a);
         M.SelectQuit();
         Assert.True(EngineHost.QuitRequested);
     }
