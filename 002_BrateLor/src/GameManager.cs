@@ -171,8 +171,8 @@ public class GameManager : MonoBehaviour
         }
 
         // Fires every frame after the clip ends, because DevComPlaying is only cleared in
-        // StopDevCom.
-        if(DevComPlaying && devComPlayingSource != null && !devComPlayingSource.isPlaying)
+        // StopDevCom. A paused source is not playing either, so not while the game is paused.
+        if(!Paused && DevComPlaying && devComPlayingSource != null && !devComPlayingSource.isPlaying)
         {
             devComInteraction.SetLogo(false);
         }

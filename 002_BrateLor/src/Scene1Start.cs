@@ -13,7 +13,7 @@ public class Scene1Start : MonoBehaviour
 	void Start()
 	{
 		AudioClip nextClip = GameManager.Instance.ClipsDictionary["Ambient1Pre"];
-		// For a 10 s clip the countdown starts at 9.5, so the loop is queued near 9.5 s.
+		// For a 10 s clip the countdown starts at 9.5, so the swap fires near 9.0 s.
 		musicCountdown = nextClip.length - 0.5f;
 		NewConductor.Instance.PlayNextClip(0.5f, 0.5f, nextClip, false);
 		NewConductor.Instance.FlowerMusic = true;
@@ -24,8 +24,8 @@ public class Scene1Start : MonoBehaviour
 	void Update()
 	{
 		musicCountdown -= Time.deltaTime;
-		// The countdown already stops half a second early, so the 0.5 s crossfade ends as the clip finishes.
-		if (musicCountdown < 0f)
+		// Fires half a second early so the 0.5 s crossfade ends as the clip finishes.
+		if (musicCountdown < 0.5f)
 		{
 			AudioClip nextClip = GameManager.Instance.ClipsDictionary["Ambient1Loop"];
 			// Resetting the countdown makes the loop clip queue itself again each cycle.

@@ -24,6 +24,9 @@ namespace UnityEngine
             Vector3 pos = position, scale = lossyScale;
             Quaternion rot = rotation;
             if (parentTransform != null) parentTransform.children.Remove(this);
+            // Taken out of its hierarchy, an object stays in the scene of its old root (the kept one too).
+            for (Transform root = parentTransform; newParent == null && root != null; root = root.parentTransform)
+                gameObject.keepOnLoad = root.gameObject.keepOnLoad;
             parentTransform = newParent;
             if (newParent != null) newParent.children.Add(this);
             if (!worldPositionStays) return;

@@ -141,11 +141,11 @@ public class FlowTests : GameTest
         Assert.Equal("Ambient1Pre", Music.name);
         Assert.True(GM.OmniNarratorActive && NewConductor.Instance.FlowerMusic);
         Assert.Same(GameObject.Find("Spiderlily").transform, GM.OmNarAnchor);
-        Run(9.3f);
+        Run(8.3f);
         Assert.Equal("Ambient1Pre", Music.name);
-        Run(0.2f);
+        Run(0.7f);
         Assert.Equal("Ambient1Loop", Music.name);
-        Run(9.15f);
+        Run(8.65f);
         Assert.InRange(Main.volume, 0.2f, 0.8f);
     }
 
@@ -190,13 +190,12 @@ public class FlowTests : GameTest
                 .Set("interactableOnAwake", true).Set("hoverable", true).Set("hoverText", "Door");
         });
         Run(2.5f);
-        GM.ParentUI();
         Tap("Interact");
         Run(Math.Max(curtain, panel) - 0.1f);
         Assert.Equal(("End", 0f), (Active, Main.volume));
         Run(0.3f);
         Assert.Equal(("MainMenu", 0f, false), (Active, G.HoverPanel.GetComponentInChildren<Text>().color.a, GM.OmniNarratorActive));
-        Assert.Null(GM.WorldUIRoot.transform.parent);
+        Assert.True(GM.WorldUIRoot && GM.WorldUIRoot.transform.parent == null);
         NoErrors();
     }
 

@@ -156,6 +156,33 @@ public class LightShaftTests : GameTest
     }
 
     [Fact]
+    public void ShaftsTakeThePanesColourBehindThemEachFrameOrOnceWhenStatic()
+    {
+        LightShaftGenerator live = null, fixedOnce = null;
+        Renderer[] panes = new Renderer[2];
+        Load(() =>
+        {
+            live = Window("Live", Vector3.zero, x => { x.ShaftRowX = x.ShaftRowY = x.ShaftRowZ = 1; x.SampleColor = true; });
+            fixedOnce = Window("Static", new Vector3(0f, 0f, 10f), x => { x.ShaftRowX = x.ShaftRowY = x.ShaftRowZ = 1; x.SampleColor = x.StaticSample = true; });
+            for (int i = 0; i < 2; i++)
+            {
+                // Behind each window, towards its light; the shafts point along +x.
+                GameObject pane = Scenes.Make("Pane" + i, null, new Vector3(-1f, 0f, 10f * i));
+                pane.AddComponent<BoxCollider>().size = new Vector3(0.2f, 2f, 2f);
+                panes[i] = pane.AddComponent<MeshRenderer>();
+                panes[i].sharedMaterial = new Material(Shader.Find("Glass")) { color = i == 0 ? Color.red : Color.blue };
+            }
+        });
+        EngineHost.Step();
+        Material liveShaft = Shafts(live)[0].GetComponent<Renderer>().sharedMaterial, staticShaft = Shafts(fixedOnce)[0].GetComponent<Renderer>().sharedMaterial;
+        Assert.Equal((Color.red, Color.blue), (liveShaft.GetColor("_ShaftColor"), staticShaft.GetColor("_ShaftColor")));
+
+        foreach (Renderer pane in panes) pane.material.color = Color.green;
+        EngineHost.Step();
+        Assert.Equal((Color.green, Color.blue), (liveShaft.GetColor("_ShaftColor"), staticShaft.GetColor("_ShaftColor")));
+    }
+
+    [Fact]
     public void CreditsSlidersSetTheWindowsDynRotAndItsButtonsOpenTheirAddresses()
     {
         LightShaftGenerator g = null;

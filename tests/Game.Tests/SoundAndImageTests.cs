@@ -141,9 +141,12 @@ public class SoundAndImageTests : GameTest
         Assert.Equal(0f, logo1.transform.eulerAngles.y, 1);
         Assert.Equal("DevCom2", devCom.clip.name);
         Assert.Equal(0.12f, Gm.MusicVolume, 4);
-        Gm.PauseDevCom();
+        Tap("Pause");
+        Run(0.2f);
         Assert.False(devCom.isPlaying);
-        Gm.UnPauseDevCom();
+        Tap("Pause");
+        Assert.True(devCom.isPlaying);
+        Assert.Equal(0.12f, Gm.MusicVolume, 4);
         player.position = new Vector3(24f, 0f, 5f);
         EngineHost.Step();
         Assert.True(devCom.isPlaying);
