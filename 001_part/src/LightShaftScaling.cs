@@ -69,7 +69,7 @@ public class LightShaftScaling : UnityEngine.MonoBehaviour
             UnityEngine.Renderer behind = hit.collider.GetComponent<UnityEngine.Renderer>();
             if (behind != null)
             {
-                this.GetComponent<UnityEngine.Renderer>().material.SetColor("_ShaftColor", behind.material.color);
+                this.GetComponent<UnityEngine.Renderer>().material.SetColor("_ShaftColor", behind.sharedMaterial.color);
             }
         }
         this.sampled = true;
