@@ -398,7 +398,9 @@ public class LightShaftGenerator : UnityEngine.MonoBehaviour
         if (oldShafts >= 1)
         {
             UnityEngine.Transform i;
-            global::System.Collections.IEnumerator i2 = UnityRuntimeServices.GetEnumerator(((UnityEngine.Transform) this.transform));
+            // The loop runs over a copy of the children, because DestroyImmediate takes each one out
+            // of the list at once and a loop over the live list would skip every other one.
+            global::System.Collections.IEnumerator i2 = UnityRuntimeServices.GetEnumerator(global::System.Linq.Enumerable.ToArray(global::System.Linq.Enumerable.Cast<UnityEngine.Transform>(this.transform)));
             while (i2.MoveNext())
             {
                 i = (UnityEngine.Transform) i2.Current;
@@ -659,9 +661,10 @@ public class LightShaftGenerator : UnityEngine.MonoBehaviour
                     randomRotationX.eulerAngles = randomAnglesX;
                     Shaft.transform.localRotation = randomRotationX;
                 }
-                // Without random up angles, this path applies the same base angle and spread rule
-                // as the grid cast, with the spread values replacing the base ones.
-                if (!this.RandomUpAngle && !this.OutwardCast)
+                // Without random angles, this path applies the same base angle and spread rule as
+                // the grid cast, with the spread values replacing the base ones; each axis keeps its
+                // random angle, and a side cast keeps its aim.
+                if (!this.RandomUpAngle && !this.OutwardCast && !this.SideCast)
                 {
                     float upX = this.UpAngle;
                     UnityEngine.Quaternion upRotation = Shaft.transform.localRotation;
@@ -669,7 +672,9 @@ public class LightShaftGenerator : UnityEngine.MonoBehaviour
                     upAngles.x = upX;
                     upRotation.eulerAngles = upAngles;
                     Shaft.transform.localRotation = upRotation;
-
+                }
+                if (!this.RandomWidthAngle && !this.OutwardCast && !this.SideCast)
+                {
                     float widthY = this.WidthAngle;
                     UnityEngine.Quaternion widthRotation = Shaft.transform.localRotation;
                     UnityEngine.Vector3 widthAngles = widthRotation.eulerAngles;
@@ -683,7 +688,9 @@ public class LightShaftGenerator : UnityEngine.MonoBehaviour
                     spreadAnglesY.y = spreadY;
                     spreadRotationY.eulerAngles = spreadAnglesY;
                     Shaft.transform.localRotation = spreadRotationY;
-
+                }
+                if (!this.RandomUpAngle && !this.OutwardCast && !this.SideCast)
+                {
                     float spreadX = UnityEngine.Random.Range(-this.UpSpread + this.UpAngle / 2, this.UpSpread + this.UpAngle / 2);
                     UnityEngine.Quaternion spreadRotationX = Shaft.transform.localRotation;
                     UnityEngine.Vector3 spreadAnglesX = spreadRotationX.eulerAngles;

@@ -18,12 +18,14 @@ public class LetterEvents : MonoBehaviour
 
 
     /// <summary>
-    /// Replaces the inspect start and end events with the pickup and drop callbacks for later
-    /// inspections.
+    /// Replaces the inspect start and end events with the guarded pickup and drop callbacks for
+    /// later inspections.
     /// </summary>
     public void SetSecondInteract() {
-        interaction.StartInspectEvent = preInteractionCompletePickup;
-        interaction.EndInspectEvent = preInteractionCompleteDrop;
+        interaction.StartInspectEvent = new UnityEvent();
+        interaction.StartInspectEvent.AddListener(AttemptPickup);
+        interaction.EndInspectEvent = new UnityEvent();
+        interaction.EndInspectEvent.AddListener(AttemptDrop);
     }
 
     /// <summary>

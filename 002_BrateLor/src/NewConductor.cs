@@ -21,6 +21,10 @@ public class NewConductor : MonoBehaviour
 
     float flowerFadeMultiplier;
 
+    // The flower stop still running and the fade-out it waits on, so a new play can end both.
+    Coroutine flowerStop;
+    Coroutine flowerFadeOut;
+
     /// <summary>
     /// Single instance kept across scene loads; Awake destroys any later copy that is not the
     /// stored one.
@@ -89,10 +93,10 @@ public class NewConductor : MonoBehaviour
     void playFlower()
     {
         FlowerAudio.Play();
-        // Stopping by name only stops coroutines started by name; these fades are started from
-        // IEnumerator, so any running fade keeps going alongside the new one.
-        StopCoroutine("fadeInSource");
-        StopCoroutine("fadeOutSource");
+        // A stop still fading out is ended with its fade, so it neither fights the fade-in below
+        // nor stops this play when it finishes.
+        if (flowerStop != null) StopCoroutine(flowerStop);
+        if (flowerFadeOut != null) StopCoroutine(flowerFadeOut);
         // The flower layer fades in over 0.1 s while the main track drops over 0.25 s.
         StartCoroutine(fadeInFlower(0.1f, FlowerAudio));
         StartCoroutine(fadeOut(.25f));
@@ -103,12 +107,12 @@ public class NewConductor : MonoBehaviour
     public void StopFlowerEarly(bool terminalFlower)
     {
         Debug.Log("stop flower early");
-        StartCoroutine(stopFlower(terminalFlower, true));
+        flowerStop = StartCoroutine(stopFlower(terminalFlower, true));
     }
 
     public void StopFlower(bool terminalFlower)
     {
-        StartCoroutine(stopFlower(terminalFlower, false));
+        flowerStop = StartCoroutine(stopFlower(terminalFlower, false));
     }
 
     IEnumerator stopFlower(bool terminalFlower, bool stopBeforeCompletion)
@@ -121,20 +125,20 @@ public class NewConductor : MonoBehaviour
         if (!stopBeforeCompletion && !terminalFlower)
         {
             Debug.Log("full second");
-            yield return StartCoroutine(fadeOutFlower(1f, FlowerAudio));
+            yield return flowerFadeOut = StartCoroutine(fadeOutFlower(1f, FlowerAudio));
            
         }
 
         else if (!stopBeforeCompletion)
         {
             Debug.Log("half second");
-            yield return StartCoroutine(fadeOutFlower(.5f, FlowerAudio));
+            yield return flowerFadeOut = StartCoroutine(fadeOutFlower(.5f, FlowerAudio));
         }
 
         else
         {
             Debug.Log("tenth second");
-            yield return StartCoroutine(fadeOutFlower(0.1f, FlowerAudio));
+            yield return flowerFadeOut = StartCoroutine(fadeOutFlower(0.1f, FlowerAudio));
         }
 
 

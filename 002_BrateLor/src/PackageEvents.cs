@@ -58,7 +58,9 @@ public class PackageEvents : MonoBehaviour
     public void SetSecondInteract() {
         Debug.Log("set second");
         interaction.FirstInteractEvent = secondPackageInteract;
-        interaction.StartInspectEvent  = preInteractionCompletePickup;
-        interaction.EndInspectEvent    = preInteractionCompleteDrop;
+        interaction.StartInspectEvent  = new UnityEvent();
+        interaction.StartInspectEvent.AddListener(AttemptPickup);
+        interaction.EndInspectEvent    = new UnityEvent();
+        interaction.EndInspectEvent.AddListener(AttemptDrop);
     }
 }

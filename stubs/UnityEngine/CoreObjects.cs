@@ -198,6 +198,7 @@ namespace UnityEngine
         public Coroutine StartCoroutine(IEnumerator routine) { return EngineHost.StartRoutine(this, routine); }
         // Stops only routines started by name; the scripts start theirs from IEnumerators, so none are.
         public void StopCoroutine(string methodName) { }
+        public void StopCoroutine(Coroutine routine) { routine.done = true; }
         public void StopAllCoroutines()
         {
             foreach (Coroutine c in EngineHost.routines.Where(r => r.owner == this)) c.done = true;

@@ -35,6 +35,13 @@ public class SoundAndImageTests : GameTest
         Assert.False(main.isPlaying || flower.isPlaying);
         NewConductor.Instance.UnPauseMusic();
         Assert.True(main.isPlaying && flower.isPlaying);
+        // Played again while its stop still fades out, the flower plays on at full volume.
+        lily.EndFlowerMeter(false);
+        Run(0.5f);
+        lily.PlayFlowerMeter();
+        Run(1.1f);
+        Assert.True(flower.isPlaying);
+        Assert.Equal(0.4f, flower.volume, 3);
         lily.EndFlowerMeter(false);
         Run(1.1f);
         Assert.False(flower.isPlaying);
