@@ -661,9 +661,9 @@ public class LightShaftGenerator : UnityEngine.MonoBehaviour
                     randomRotationX.eulerAngles = randomAnglesX;
                     Shaft.transform.localRotation = randomRotationX;
                 }
-                // Without random angles, this path applies the same base angle and spread rule as
-                // the grid cast, with the spread values replacing the base ones; each axis keeps its
-                // random angle, and a side cast keeps its aim.
+                // Without random up angles, this path applies the same base angle and spread rule
+                // as the grid cast, with the spread values replacing the base ones; a random width
+                // angle keeps its Y, and a side cast keeps its aim.
                 if (!this.RandomUpAngle && !this.OutwardCast && !this.SideCast)
                 {
                     float upX = this.UpAngle;
@@ -672,25 +672,24 @@ public class LightShaftGenerator : UnityEngine.MonoBehaviour
                     upAngles.x = upX;
                     upRotation.eulerAngles = upAngles;
                     Shaft.transform.localRotation = upRotation;
-                }
-                if (!this.RandomWidthAngle && !this.OutwardCast && !this.SideCast)
-                {
-                    float widthY = this.WidthAngle;
-                    UnityEngine.Quaternion widthRotation = Shaft.transform.localRotation;
-                    UnityEngine.Vector3 widthAngles = widthRotation.eulerAngles;
-                    widthAngles.y = widthY;
-                    widthRotation.eulerAngles = widthAngles;
-                    Shaft.transform.localRotation = widthRotation;
 
-                    float spreadY = UnityEngine.Random.Range(-this.WidthSpread + this.WidthAngle / 2, this.WidthSpread + this.WidthAngle / 2);
-                    UnityEngine.Quaternion spreadRotationY = Shaft.transform.localRotation;
-                    UnityEngine.Vector3 spreadAnglesY = spreadRotationY.eulerAngles;
-                    spreadAnglesY.y = spreadY;
-                    spreadRotationY.eulerAngles = spreadAnglesY;
-                    Shaft.transform.localRotation = spreadRotationY;
-                }
-                if (!this.RandomUpAngle && !this.OutwardCast && !this.SideCast)
-                {
+                    if (!this.RandomWidthAngle)
+                    {
+                        float widthY = this.WidthAngle;
+                        UnityEngine.Quaternion widthRotation = Shaft.transform.localRotation;
+                        UnityEngine.Vector3 widthAngles = widthRotation.eulerAngles;
+                        widthAngles.y = widthY;
+                        widthRotation.eulerAngles = widthAngles;
+                        Shaft.transform.localRotation = widthRotation;
+
+                        float spreadY = UnityEngine.Random.Range(-this.WidthSpread + this.WidthAngle / 2, this.WidthSpread + this.WidthAngle / 2);
+                        UnityEngine.Quaternion spreadRotationY = Shaft.transform.localRotation;
+                        UnityEngine.Vector3 spreadAnglesY = spreadRotationY.eulerAngles;
+                        spreadAnglesY.y = spreadY;
+                        spreadRotationY.eulerAngles = spreadAnglesY;
+                        Shaft.transform.localRotation = spreadRotationY;
+                    }
+
                     float spreadX = UnityEngine.Random.Range(-this.UpSpread + this.UpAngle / 2, this.UpSpread + this.UpAngle / 2);
                     UnityEngine.Quaternion spreadRotationX = Shaft.transform.localRotation;
                     UnityEngine.Vector3 spreadAnglesX = spreadRotationX.eulerAngles;
