@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityStandardAssets.ImageEffects;
 using Xunit;
 
-/// <summary>Jobs 22 to 26: music, effects and rain, commentary logos, narrator birds, saturation and focus.</summary>
+/// <summary>Music, effects and rain, commentary logos, narrator birds, saturation and focus.</summary>
 public class SoundAndImageTests : GameTest
 {
     static GameManager Gm { get { return GameManager.Instance; } }

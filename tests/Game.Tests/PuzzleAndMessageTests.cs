@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 using static InteractionTests;
 
-public class InteractionTests2 : GameTest
+public class PuzzleAndMessageTests : GameTest
 {
     [Theory]
     [InlineData(typeof(LetterEvents))]
