@@ -31,7 +31,7 @@ public class InspectObject : InteractionEvent
     private Vector3                 positionPlaceholder;
     private Quaternion              rotationPlaceholder;
     private Transform               parentPlaceholder;
-    private Vector3                 scalePlaceholer;
+    private Vector3                 scalePlaceholder;
 
     
 
@@ -59,7 +59,7 @@ public class InspectObject : InteractionEvent
         // The starting transform is captured once, at Awake, for lerpToOriginalTransform.
         positionPlaceholder = transform.position;
         rotationPlaceholder = transform.rotation;
-        scalePlaceholer     = transform.localScale;
+        scalePlaceholder     = transform.localScale;
     }
 
     // Update is called once per frame
@@ -146,7 +146,7 @@ public class InspectObject : InteractionEvent
         var start_rot = transform.rotation;
         var end_rot = rotationPlaceholder;
         var start_scale = transform.localScale;
-        var end_scale = scalePlaceholer;
+        var end_scale = scalePlaceholder;
         var t = 0.0f;
         var seconds = zoomTime;
 

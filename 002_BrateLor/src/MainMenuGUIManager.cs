@@ -91,15 +91,15 @@ public class MainMenuGUIManager : GUIManager
             {
                 Color textColor = startGameText.color;
                 Color buttonColor = startButton.color;
-                Color textColor2 = startButtonText.color;
+                Color buttonTextColor = startButtonText.color;
 
                 textColor.a = Mathf.Lerp(startAlpha, endAlpha, t);
                 buttonColor.a = Mathf.Lerp(startAlpha, endAlpha, t);
-                textColor2.a = Mathf.Lerp(startAlpha, endAlpha, t);
+                buttonTextColor.a = Mathf.Lerp(startAlpha, endAlpha, t);
 
                 startGameText.color = textColor;
                 startButton.color = buttonColor;
-                startButtonText.color = textColor2;
+                startButtonText.color = buttonTextColor;
             }
 
             yield return new WaitForEndOfFrame();

@@ -148,11 +148,11 @@ public class PostGamePanelEvents : MonoBehaviour
 		{
 			t += Time.deltaTime / seconds;
 			Color color = text.color;
-			Color color2 = image.color;
+			Color imageColor = image.color;
 			color.a = Mathf.Lerp(startAlpha, endAlpha, t);
-			color2.a = Mathf.Lerp(startAlpha, endAlpha, t);
+			imageColor.a = Mathf.Lerp(startAlpha, endAlpha, t);
 			text.color = color;
-			image.color = color2;
+			image.color = imageColor;
 			yield return new WaitForEndOfFrame();
 		}
 		yield return null;

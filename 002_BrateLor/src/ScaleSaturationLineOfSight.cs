@@ -75,19 +75,19 @@ public class ScaleSaturationLineOfSight : MonoBehaviour {
 			}
 
 			//Angle in degrees between the camera direction and the target
-			float distance = Vector3.Angle (direction.normalized, target.normalized);
+			float angle = Vector3.Angle (direction.normalized, target.normalized);
 
 			// At exactly minAngle or maxAngle no branch runs, so last frame's saturation is
 			// multiplied by distProp again.
-			if(distance > minAngle && distance < maxAngle){
+			if(angle > minAngle && angle < maxAngle){
 				// Angle and range are both shifted by minAngle so the range starts at 0.
 				colorCorrection.saturation = MathHelper.ConvertRangeTwoToRangeOneExponentialDecay( minSaturation, 
-					maxSaturation, 0, maxAngle-minAngle, distance-minAngle,
+					maxSaturation, 0, maxAngle-minAngle, angle-minAngle,
 					2);
 			}
-			else if(distance < minAngle){
+			else if(angle < minAngle){
 				colorCorrection.saturation = maxSaturation;
-			}else if (distance > maxAngle){
+			}else if (angle > maxAngle){
 				colorCorrection.saturation = minSaturation;
 			}
 

@@ -54,16 +54,16 @@ public class SceneStart : MonoBehaviour {
         pauseHeader = GameGUIManager.Instance.PauseHeader;
         // Flock and landing spot are optional. Without a tagged object or its component, the
         // GameManager value is left as it was.
-        GameObject flockObset = GameObject.FindGameObjectWithTag("Flock");
-        if(flockObset != null) {
-            FlockController flock = flockObset.GetComponent<FlockController>();
+        GameObject flockObject = GameObject.FindGameObjectWithTag("Flock");
+        if(flockObject != null) {
+            FlockController flock = flockObject.GetComponent<FlockController>();
             if(flock != null) {
                 GameManager.Instance.CurrentFlockController = flock;
             }
         }
-        GameObject landingobset = GameObject.FindGameObjectWithTag("LandingSpotController");
-        if(landingobset != null) {
-            LandingSpotController land = landingobset.GetComponent<LandingSpotController>();
+        GameObject landingObject = GameObject.FindGameObjectWithTag("LandingSpotController");
+        if(landingObject != null) {
+            LandingSpotController land = landingObject.GetComponent<LandingSpotController>();
             if(land != null) {
                 GameManager.Instance.CurrentLandingSpotController = land;
             }

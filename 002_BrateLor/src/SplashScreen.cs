@@ -57,18 +57,18 @@ public class SplashScreen : MonoBehaviour {
             // t ends slightly above 1, but Mathf.Lerp clamps t, so alpha settles exactly at 1 here
             // and at 0 below.
             t += Time.deltaTime / seconds;
-            Color bump = which.color;
-            bump.a = Mathf.Lerp(0f, 1f, t);
-            which.color = bump;
+            Color color = which.color;
+            color.a = Mathf.Lerp(0f, 1f, t);
+            which.color = color;
             yield return new WaitForEndOfFrame();
         }
         yield return new WaitForSeconds(3.5f);
         t = 0f;
         while (t <= 1F) {
             t += Time.deltaTime / seconds;
-            Color bump = which.color;
-            bump.a = Mathf.Lerp(1f, 0f, t);
-            which.color = bump;
+            Color color = which.color;
+            color.a = Mathf.Lerp(1f, 0f, t);
+            which.color = color;
             yield return new WaitForEndOfFrame();
         }
         SceneManager.LoadScene(loadScene);
