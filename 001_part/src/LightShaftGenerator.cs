@@ -179,14 +179,14 @@ public class LightShaftGenerator : UnityEngine.MonoBehaviour
         if (this.AnimationOn)
         {
             UnityEngine.Transform group;
-            global::System.Collections.IEnumerator i = UnityRuntimeServices.GetEnumerator(((UnityEngine.Transform) this.transform));
+            global::System.Collections.IEnumerator i = UnityRuntimeServices.GetEnumerator(this.transform);
             while (i.MoveNext())
             {
                 group = (UnityEngine.Transform) i.Current;
                 global::System.Collections.IEnumerator shafts;
                 UnityEngine.Transform shaft;
-                shafts = UnityRuntimeServices.GetEnumerator(((UnityEngine.Transform) group));
-                UnityRuntimeServices.Update(i, ((UnityEngine.Transform) group));
+                shafts = UnityRuntimeServices.GetEnumerator(group);
+                UnityRuntimeServices.Update(i, group);
                 while (shafts.MoveNext())
                 {
                     shaft = (UnityEngine.Transform) shafts.Current;
@@ -197,17 +197,17 @@ public class LightShaftGenerator : UnityEngine.MonoBehaviour
                     UnityEngine.Vector3 anglesX = shaft.eulerAngles;
                     anglesX.x = rotX;
                     shaft.eulerAngles = anglesX;
-                    UnityRuntimeServices.Update(shafts, ((UnityEngine.Transform) shaft));
+                    UnityRuntimeServices.Update(shafts, shaft);
                     float rotY = shaft.eulerAngles.y + this.DynRot.y;
                     UnityEngine.Vector3 anglesY = shaft.eulerAngles;
                     anglesY.y = rotY;
                     shaft.eulerAngles = anglesY;
-                    UnityRuntimeServices.Update(shafts, ((UnityEngine.Transform) shaft));
+                    UnityRuntimeServices.Update(shafts, shaft);
                     float rotZ = shaft.eulerAngles.z + this.DynRot.z;
                     UnityEngine.Vector3 anglesZ = shaft.eulerAngles;
                     anglesZ.z = rotZ;
                     shaft.eulerAngles = anglesZ;
-                    UnityRuntimeServices.Update(shafts, ((UnityEngine.Transform) shaft));
+                    UnityRuntimeServices.Update(shafts, shaft);
                 }
             }
         }
@@ -225,8 +225,8 @@ public class LightShaftGenerator : UnityEngine.MonoBehaviour
         }
         oldRot = this.transform.rotation;
         // The rotation is zeroed so the grid offsets below run along world axes. The group is
-        // given this identity rotation too. When 348 restores the original rotation, the whole
-        // grid turns with this object as one unit.
+        // given this identity rotation too. When the end of this method restores the original
+        // rotation, the whole grid turns with this object as one unit.
         this.transform.rotation = global::UnityEngine.Quaternion.EulerAngles(0, 0, 0);
         // Nothing is spawned unless the material, the shaft prefab and, with SourceRange, a light
         // source are all present.
@@ -367,17 +367,17 @@ public class LightShaftGenerator : UnityEngine.MonoBehaviour
                         // why sampling is switched off in mobile mode above.
                         if (!this.mobile)
                         {
-                            ((UnityEngine.Component) Shaft.transform).GetComponent<UnityEngine.Renderer>().material = this.LightShaftMaterial;
-                            ((UnityEngine.Component) Shaft.transform).GetComponent<UnityEngine.Renderer>().material.SetFloat("_Intensity", this.ShaftIntensity);
-                            ((UnityEngine.Component) Shaft.transform).GetComponent<UnityEngine.Renderer>().material.SetColor("_ShaftColor", this.ShaftColor);
-                            ((UnityEngine.Component) Shaft.transform).GetComponent<UnityEngine.Renderer>().material.SetColor("_ColorWarmt", this.ShaftWarmth);
+                            Shaft.transform.GetComponent<UnityEngine.Renderer>().material = this.LightShaftMaterial;
+                            Shaft.transform.GetComponent<UnityEngine.Renderer>().material.SetFloat("_Intensity", this.ShaftIntensity);
+                            Shaft.transform.GetComponent<UnityEngine.Renderer>().material.SetColor("_ShaftColor", this.ShaftColor);
+                            Shaft.transform.GetComponent<UnityEngine.Renderer>().material.SetColor("_ColorWarmt", this.ShaftWarmth);
                         }
                         else
                         {
-                            ((UnityEngine.Component) Shaft.transform).GetComponent<UnityEngine.Renderer>().sharedMaterial = this.LightShaftMaterial;
-                            ((UnityEngine.Component) Shaft.transform).GetComponent<UnityEngine.Renderer>().sharedMaterial.SetFloat("_Intensity", this.ShaftIntensity);
-                            ((UnityEngine.Component) Shaft.transform).GetComponent<UnityEngine.Renderer>().sharedMaterial.SetColor("_ShaftColor", this.ShaftColor);
-                            ((UnityEngine.Component) Shaft.transform).GetComponent<UnityEngine.Renderer>().sharedMaterial.SetColor("_ColorWarmt", this.ShaftWarmth);
+                            Shaft.transform.GetComponent<UnityEngine.Renderer>().sharedMaterial = this.LightShaftMaterial;
+                            Shaft.transform.GetComponent<UnityEngine.Renderer>().sharedMaterial.SetFloat("_Intensity", this.ShaftIntensity);
+                            Shaft.transform.GetComponent<UnityEngine.Renderer>().sharedMaterial.SetColor("_ShaftColor", this.ShaftColor);
+                            Shaft.transform.GetComponent<UnityEngine.Renderer>().sharedMaterial.SetColor("_ColorWarmt", this.ShaftWarmth);
                         }
                         Shaft.transform.parent = ShaftGroup.transform;
                         XPos++;
@@ -397,17 +397,17 @@ public class LightShaftGenerator : UnityEngine.MonoBehaviour
         // With no children there is nothing to remove, so enumeration is skipped.
         if (oldShafts >= 1)
         {
-            UnityEngine.Transform i;
+            UnityEngine.Transform group;
             // The loop runs over a copy of the children, because DestroyImmediate takes each one out
             // of the list at once and a loop over the live list would skip every other one.
-            global::System.Collections.IEnumerator i2 = UnityRuntimeServices.GetEnumerator(global::System.Linq.Enumerable.ToArray(global::System.Linq.Enumerable.Cast<UnityEngine.Transform>(this.transform)));
-            while (i2.MoveNext())
+            global::System.Collections.IEnumerator i = UnityRuntimeServices.GetEnumerator(global::System.Linq.Enumerable.ToArray(global::System.Linq.Enumerable.Cast<UnityEngine.Transform>(this.transform)));
+            while (i.MoveNext())
             {
-                i = (UnityEngine.Transform) i2.Current;
+                group = (UnityEngine.Transform) i.Current;
                 // DestroyImmediate is used because Destroy is deferred and is not allowed in edit
                 // mode, where this also runs.
-                UnityEngine.Object.DestroyImmediate(((UnityEngine.Component) i).gameObject, false);
-                UnityRuntimeServices.Update(i2, ((UnityEngine.Transform) i));
+                UnityEngine.Object.DestroyImmediate(group.gameObject, false);
+                UnityRuntimeServices.Update(i, group);
             }
         }
     }
@@ -416,7 +416,7 @@ public class LightShaftGenerator : UnityEngine.MonoBehaviour
     {
         UnityEngine.Quaternion oldRot;
         oldRot = this.transform.rotation;
-        // Positions are computed with an unrotated parent, and the rotation is restored at 424 so
+        // Positions are computed with an unrotated parent, and the rotation is restored at the end so
         // the ring follows this object's real orientation.
         this.transform.rotation = global::UnityEngine.Quaternion.EulerAngles(0, 0, 0);
         int CylinderCount;
@@ -424,51 +424,51 @@ public class LightShaftGenerator : UnityEngine.MonoBehaviour
         int CylinderMax;
         CylinderMax = this.ShaftRowX * this.ShaftRowY * this.ShaftRowZ;
         UnityEngine.Transform group;
-        global::System.Collections.IEnumerator i = UnityRuntimeServices.GetEnumerator(((UnityEngine.Transform) this.transform));
+        global::System.Collections.IEnumerator i = UnityRuntimeServices.GetEnumerator(this.transform);
         while (i.MoveNext())
         {
             group = (UnityEngine.Transform) i.Current;
             global::System.Collections.IEnumerator shafts;
             UnityEngine.Transform shaft;
-            shafts = UnityRuntimeServices.GetEnumerator(((UnityEngine.Transform) group));
-            UnityRuntimeServices.Update(i, ((UnityEngine.Transform) group));
+            shafts = UnityRuntimeServices.GetEnumerator(group);
+            UnityRuntimeServices.Update(i, group);
             while (shafts.MoveNext())
             {
                 shaft = (UnityEngine.Transform) shafts.Current;
                 CylinderCount++;
-                float deg;
+                float angle;
                 // The angle is in radians, because Mathf.Cos and Mathf.Sin take radians. The
                 // counter is raised before use, so the first shaft sits at 2π/CylinderMax and the
                 // last one of a full set at 2π. With the defaults, 20 × 20 × 1 = 400 shafts, so
                 // the step is about 0.0157 radians. The counter runs across every group, so extra
                 // children beyond CylinderMax carry on past one full turn.
-                deg = CylinderCount * 3.1415927f * 2 / CylinderMax;
+                angle = CylinderCount * UnityEngine.Mathf.PI * 2 / CylinderMax;
                 UnityEngine.Vector3 pos;
-                // The rotation was reset to identity at 373, so its y and z quaternion components
+                // The rotation was reset to identity above, so its y and z quaternion components
                 // are 0 here. That leaves a circle of radius CylinderRadius in the XY plane. For
-                // example, with a radius of 1 and deg of π/2, pos is (0, 1, 0).
-                pos = new UnityEngine.Vector3(this.transform.rotation.y + UnityEngine.Mathf.Cos(deg), this.transform.rotation.z + UnityEngine.Mathf.Sin(deg), 0) * this.CylinderRadius;
+                // example, with a radius of 1 and angle of π/2, pos is (0, 1, 0).
+                pos = new UnityEngine.Vector3(this.transform.rotation.y + UnityEngine.Mathf.Cos(angle), this.transform.rotation.z + UnityEngine.Mathf.Sin(angle), 0) * this.CylinderRadius;
 
                 float newX = pos.x + group.position.x;
                 UnityEngine.Vector3 positionX = shaft.position;
                 positionX.x = newX;
                 shaft.position = positionX;
-                UnityRuntimeServices.Update(i, ((UnityEngine.Transform) group));
-                UnityRuntimeServices.Update(shafts, ((UnityEngine.Transform) shaft));
+                UnityRuntimeServices.Update(i, group);
+                UnityRuntimeServices.Update(shafts, shaft);
 
                 float newY = pos.y + group.position.y;
                 UnityEngine.Vector3 positionY = shaft.position;
                 positionY.y = newY;
                 shaft.position = positionY;
-                UnityRuntimeServices.Update(i, ((UnityEngine.Transform) group));
-                UnityRuntimeServices.Update(shafts, ((UnityEngine.Transform) shaft));
+                UnityRuntimeServices.Update(i, group);
+                UnityRuntimeServices.Update(shafts, shaft);
 
                 float newZ = pos.z + group.position.z;
                 UnityEngine.Vector3 positionZ = shaft.position;
                 positionZ.z = newZ;
                 shaft.position = positionZ;
-                UnityRuntimeServices.Update(i, ((UnityEngine.Transform) group));
-                UnityRuntimeServices.Update(shafts, ((UnityEngine.Transform) shaft));
+                UnityRuntimeServices.Update(i, group);
+                UnityRuntimeServices.Update(shafts, shaft);
 
                 if (this.Vortex)
                 {
@@ -476,7 +476,7 @@ public class LightShaftGenerator : UnityEngine.MonoBehaviour
                     // itself becomes the tilt. The tilt therefore changes with CylinderRadius as
                     // well as with the angle.
                     shaft.localRotation = global::UnityEngine.Quaternion.EulerAngles(pos);
-                    UnityRuntimeServices.Update(shafts, ((UnityEngine.Transform) shaft));
+                    UnityRuntimeServices.Update(shafts, shaft);
                 }
             }
         }
@@ -488,44 +488,44 @@ public class LightShaftGenerator : UnityEngine.MonoBehaviour
         UnityEngine.Quaternion oldRot;
         UnityEngine.Vector3 pos;
         oldRot = this.transform.rotation;
-        // For the same reason as in CylinderCast, the rotation is restored at 481.
+        // For the same reason as in CylinderCast, the rotation is restored at the end.
         this.transform.rotation = global::UnityEngine.Quaternion.EulerAngles(0, 0, 0);
         int CylinderCount;
         CylinderCount = 0;
         int CylinderMax;
         CylinderMax = this.ShaftRowX * this.ShaftRowY * this.ShaftRowZ;
         UnityEngine.Transform group;
-        global::System.Collections.IEnumerator i = UnityRuntimeServices.GetEnumerator(((UnityEngine.Transform) this.transform));
+        global::System.Collections.IEnumerator i = UnityRuntimeServices.GetEnumerator(this.transform);
         while (i.MoveNext())
         {
             group = (UnityEngine.Transform) i.Current;
             global::System.Collections.IEnumerator shafts;
             UnityEngine.Transform shaft;
-            shafts = UnityRuntimeServices.GetEnumerator(((UnityEngine.Transform) group));
-            UnityRuntimeServices.Update(i, ((UnityEngine.Transform) group));
+            shafts = UnityRuntimeServices.GetEnumerator(group);
+            UnityRuntimeServices.Update(i, group);
             while (shafts.MoveNext())
             {
                 shaft = (UnityEngine.Transform) shafts.Current;
                 CylinderCount++;
-                float deg;
-                deg = CylinderCount * 3.1415927f * 2 / CylinderMax;
+                float angle;
+                angle = CylinderCount * UnityEngine.Mathf.PI * 2 / CylinderMax;
                 // This is the same ring as in CylinderCast, scaled by ConeRadius instead, with the
                 // same radian step per shaft.
-                pos = new UnityEngine.Vector3(this.transform.rotation.y + UnityEngine.Mathf.Cos(deg), this.transform.rotation.z + UnityEngine.Mathf.Sin(deg), 0) * this.ConeRadius;
+                pos = new UnityEngine.Vector3(this.transform.rotation.y + UnityEngine.Mathf.Cos(angle), this.transform.rotation.z + UnityEngine.Mathf.Sin(angle), 0) * this.ConeRadius;
 
                 float newX = pos.x + group.position.x;
                 UnityEngine.Vector3 positionX = shaft.position;
                 positionX.x = newX;
                 shaft.position = positionX;
-                UnityRuntimeServices.Update(i, ((UnityEngine.Transform) group));
-                UnityRuntimeServices.Update(shafts, ((UnityEngine.Transform) shaft));
+                UnityRuntimeServices.Update(i, group);
+                UnityRuntimeServices.Update(shafts, shaft);
 
                 float newY = pos.y + group.position.y;
                 UnityEngine.Vector3 positionY = shaft.position;
                 positionY.y = newY;
                 shaft.position = positionY;
-                UnityRuntimeServices.Update(i, ((UnityEngine.Transform) group));
-                UnityRuntimeServices.Update(shafts, ((UnityEngine.Transform) shaft));
+                UnityRuntimeServices.Update(i, group);
+                UnityRuntimeServices.Update(shafts, shaft);
 
                 // Unlike CylinderCast, the shafts sit flat at the group's depth, so every shaft of
                 // the cone starts in one plane.
@@ -533,8 +533,8 @@ public class LightShaftGenerator : UnityEngine.MonoBehaviour
                 UnityEngine.Vector3 positionZ = shaft.position;
                 positionZ.z = newZ;
                 shaft.position = positionZ;
-                UnityRuntimeServices.Update(i, ((UnityEngine.Transform) group));
-                UnityRuntimeServices.Update(shafts, ((UnityEngine.Transform) shaft));
+                UnityRuntimeServices.Update(i, group);
+                UnityRuntimeServices.Update(shafts, shaft);
 
                 // Quaternion.EulerAngles takes radians, so ConeOutRadius is a full spread in
                 // radians centred on zero. For example, 0.35 allows about ±0.175 rad, roughly ±10
@@ -544,7 +544,7 @@ public class LightShaftGenerator : UnityEngine.MonoBehaviour
                 // This replaces any rotation that CastSystem gave the shaft, so the up, width and
                 // smoothing angles do not survive a cone cast.
                 shaft.localRotation = global::UnityEngine.Quaternion.EulerAngles(rotX, rotY, UnityEngine.Random.Range(-this.ConeOutRadius / 2, this.ConeOutRadius / 2));
-                UnityRuntimeServices.Update(shafts, ((UnityEngine.Transform) shaft));
+                UnityRuntimeServices.Update(shafts, shaft);
             }
         }
         this.transform.rotation = oldRot;
@@ -587,7 +587,7 @@ public class LightShaftGenerator : UnityEngine.MonoBehaviour
             index = 0;
             while (index < this.mesh.vertexCount)
             {
-                // Both terms are negated here and negated again at 522. The spawn point is
+                // Both terms are negated here and negated again in Instantiate. The spawn point is
                 // therefore the group position plus the vertex scaled by MeshScale. For example, a
                 // vertex at (1, 0, 0) with MeshScale 2 lands 2 units along X from the group.
                 newX = -ShaftGroup.transform.position.x - vertices[index].x * this.MeshScale;
@@ -598,8 +598,8 @@ public class LightShaftGenerator : UnityEngine.MonoBehaviour
                 // vertex it came from.
                 Shaft.name = index.ToString();
                 // The group was created without a rotation, so shafts start aligned to world axes.
-                // The whole set is turned to this object's rotation only at 647, after every shaft
-                // is parented.
+                // The whole set is turned to this object's rotation only after the loop, once every
+                // shaft is parented.
                 Shaft.transform.rotation = ShaftGroup.transform.rotation;
                 if (this.OutwardCast)
                 {
@@ -720,17 +720,17 @@ public class LightShaftGenerator : UnityEngine.MonoBehaviour
                 ((LightShaftScaling) Shaft.GetComponent(typeof(LightShaftScaling))).StaticLightShafts = this.StaticLightShafts;
                 if (!this.mobile)
                 {
-                    ((UnityEngine.Component) Shaft.transform).GetComponent<UnityEngine.Renderer>().material = this.LightShaftMaterial;
-                    ((UnityEngine.Component) Shaft.transform).GetComponent<UnityEngine.Renderer>().material.SetFloat("_Intensity", this.ShaftIntensity);
-                    ((UnityEngine.Component) Shaft.transform).GetComponent<UnityEngine.Renderer>().material.SetColor("_ShaftColor", this.ShaftColor);
-                    ((UnityEngine.Component) Shaft.transform).GetComponent<UnityEngine.Renderer>().material.SetColor("_ColorWarmt", this.ShaftWarmth);
+                    Shaft.transform.GetComponent<UnityEngine.Renderer>().material = this.LightShaftMaterial;
+                    Shaft.transform.GetComponent<UnityEngine.Renderer>().material.SetFloat("_Intensity", this.ShaftIntensity);
+                    Shaft.transform.GetComponent<UnityEngine.Renderer>().material.SetColor("_ShaftColor", this.ShaftColor);
+                    Shaft.transform.GetComponent<UnityEngine.Renderer>().material.SetColor("_ColorWarmt", this.ShaftWarmth);
                 }
                 else
                 {
-                    ((UnityEngine.Component) Shaft.transform).GetComponent<UnityEngine.Renderer>().sharedMaterial = this.LightShaftMaterial;
-                    ((UnityEngine.Component) Shaft.transform).GetComponent<UnityEngine.Renderer>().sharedMaterial.SetFloat("_Intensity", this.ShaftIntensity);
-                    ((UnityEngine.Component) Shaft.transform).GetComponent<UnityEngine.Renderer>().sharedMaterial.SetColor("_ShaftColor", this.ShaftColor);
-                    ((UnityEngine.Component) Shaft.transform).GetComponent<UnityEngine.Renderer>().sharedMaterial.SetColor("_ColorWarmt", this.ShaftWarmth);
+                    Shaft.transform.GetComponent<UnityEngine.Renderer>().sharedMaterial = this.LightShaftMaterial;
+                    Shaft.transform.GetComponent<UnityEngine.Renderer>().sharedMaterial.SetFloat("_Intensity", this.ShaftIntensity);
+                    Shaft.transform.GetComponent<UnityEngine.Renderer>().sharedMaterial.SetColor("_ShaftColor", this.ShaftColor);
+                    Shaft.transform.GetComponent<UnityEngine.Renderer>().sharedMaterial.SetColor("_ColorWarmt", this.ShaftWarmth);
                 }
                 Shaft.transform.parent = ShaftGroup.transform;
                 index++;
@@ -745,27 +745,27 @@ public class LightShaftGenerator : UnityEngine.MonoBehaviour
     {
         // This assumes a two-level hierarchy: each child of this object is a group, and each
         // grandchild is a shaft with a Renderer. CastSystem and MeshCast build exactly that.
-        UnityEngine.Transform layer;
-        global::System.Collections.IEnumerator i = UnityRuntimeServices.GetEnumerator(((UnityEngine.Transform) this.transform));
+        UnityEngine.Transform group;
+        global::System.Collections.IEnumerator i = UnityRuntimeServices.GetEnumerator(this.transform);
         while (i.MoveNext())
         {
-            layer = (UnityEngine.Transform) i.Current;
+            group = (UnityEngine.Transform) i.Current;
             global::System.Collections.IEnumerator shafts;
             UnityEngine.Transform shaft;
-            shafts = UnityRuntimeServices.GetEnumerator(((UnityEngine.Transform) layer));
-            UnityRuntimeServices.Update(i, ((UnityEngine.Transform) layer));
+            shafts = UnityRuntimeServices.GetEnumerator(group);
+            UnityRuntimeServices.Update(i, group);
             while (shafts.MoveNext())
             {
                 shaft = (UnityEngine.Transform) shafts.Current;
                 if (!this.mobile)
                 {
-                    ((UnityEngine.Component) shaft).GetComponent<UnityEngine.Renderer>().material.SetTextureScale("_MainTex", new UnityEngine.Vector2(1, shaft.localScale.z / this.ShaftFalloff));
-                    UnityRuntimeServices.Update(shafts, ((UnityEngine.Transform) shaft));
+                    shaft.GetComponent<UnityEngine.Renderer>().material.SetTextureScale("_MainTex", new UnityEngine.Vector2(1, shaft.localScale.z / this.ShaftFalloff));
+                    UnityRuntimeServices.Update(shafts, shaft);
                 }
                 else
                 {
-                    ((UnityEngine.Component) shaft).GetComponent<UnityEngine.Renderer>().sharedMaterial.SetTextureScale("_MainTex", new UnityEngine.Vector2(1, shaft.localScale.z / this.ShaftFalloff));
-                    UnityRuntimeServices.Update(shafts, ((UnityEngine.Transform) shaft));
+                    shaft.GetComponent<UnityEngine.Renderer>().sharedMaterial.SetTextureScale("_MainTex", new UnityEngine.Vector2(1, shaft.localScale.z / this.ShaftFalloff));
+                    UnityRuntimeServices.Update(shafts, shaft);
                 }
             }
         }
