@@ -139,11 +139,9 @@ public class BaseInteraction : MonoBehaviour
     protected Vector3 originScale;
     public void Awake()
     {
-        var solid = true;
-
         // The interactable field is always overwritten here from interactableOnAwake, so a value
         // set on interactable itself does not survive Awake.
-        if (interactableOnAwake == solid)
+        if (interactableOnAwake == true)
         {
             interactable = true;
         }
@@ -157,7 +155,7 @@ public class BaseInteraction : MonoBehaviour
         originRotation = transform.rotation;
         originScale = transform.localScale;
 
-        if (hoverable == solid)
+        if (hoverable == true)
         {
             // Only an empty hover text falls back to the object's name; a null text stays null.
             if (hoverText == string.Empty)

@@ -168,7 +168,6 @@ public class GameGUIManager : GUIManager, IGUIBehavior {
 
     public void PopulateResolutionDropdown() {
         Resolution[] resolutions = Screen.resolutions;
-        List<Dropdown.OptionData> dropdownData = new List<Dropdown.OptionData>();
         foreach (Resolution res in resolutions) {
             // Options are appended to whatever the dropdown already holds, so each call adds the
             // full list of resolutions again.

@@ -117,12 +117,11 @@ public class InspectObject : InteractionEvent
     }
 
     /// <summary>
-    /// Moves and scales only; the starting rotation is read but not applied.
+    /// Moves and scales only; the rotation is left as it is.
     /// </summary>
     private IEnumerator lerpToAnchor() {
 
         var start_pos = transform.position;
-        var start_rot = transform.rotation;
         var start_scale = transform.localScale;
         var t = 0.0f;
         var seconds = zoomTime;

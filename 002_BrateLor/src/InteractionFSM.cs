@@ -115,10 +115,6 @@ public class InteractionFSM : StateMachine
         RaycastHit hit = new RaycastHit();
         RaycastHit gazeHit = new RaycastHit();
 
-        int focusLayerMask = LayerMask.NameToLayer("FlockCollider");
-        //invert our mask
-        focusLayerMask = ~focusLayerMask;
-
         bool hitFound = Physics.Raycast(new Ray(mainCam.transform.position, mainCam.transform.forward), out hit, interactionDistance);
         // The 0.5 radius makes gaze targets easier to hold than the thin interact ray.
         bool gazeHitFound = Physics.SphereCast(new Ray(mainCam.transform.position, mainCam.transform.forward), 0.5f, out gazeHit, gazeInteractionDistance);
@@ -471,8 +467,6 @@ public class InteractionFSM : StateMachine
     //STATE INSPECTZOOM/////////////////////
     IEnumerator inspectZoom_EnterState()
     {
-        InspectObject inspectObject = inspectingObject.GetComponent<InspectObject>();
-
         //change layer of the inspecting object & it's childrens so that it doesn't zoom with its parent
         inspectingObjectLayer = inspectingObject.layer;
         // Only the root's layer is saved. Only direct children are changed here, because iterating

@@ -139,7 +139,6 @@ public class MainMenuGUIManager : GUIManager
     public void PopulateResolutionDropdown()
     {
         Resolution[] resolutions = Screen.resolutions;
-        List<Dropdown.OptionData> dataList = new List<Dropdown.OptionData>();
 
         foreach (var resolution in resolutions)
         {
