@@ -416,8 +416,8 @@ public class LightShaftGenerator : UnityEngine.MonoBehaviour
     {
         UnityEngine.Quaternion oldRot;
         oldRot = this.transform.rotation;
-        // Positions are computed with an unrotated parent, and the rotation is restored at the end so
-        // the ring follows this object's real orientation.
+        // Positions are computed with an unrotated parent, and the rotation is restored at the end
+        // so the ring follows this object's real orientation.
         this.transform.rotation = global::UnityEngine.Quaternion.EulerAngles(0, 0, 0);
         int CylinderCount;
         CylinderCount = 0;
